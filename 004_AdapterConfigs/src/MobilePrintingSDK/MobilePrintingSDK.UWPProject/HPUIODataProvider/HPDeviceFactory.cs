@@ -1,0 +1,127 @@
+using Hp.Bridge.Logging;
+using System;
+using System.Net;
+
+namespace HPUIODataProvider
+{
+    public class HPDeviceFactory
+    {
+		#region Private Members
+
+		/*
+         * Logger Object initialization
+         */
+		static DiagnosticsEventSource logger = DiagnosticsEventSource.Log;
+
+        IOHttpUtil httpUtil = new IOHttpUtil();
+		#endregion Private Members
+
+        #region Public Members
+        public const string DISCOVERY_TREE = "/DevMgmt/DiscoveryTree.xml";
+        public const string SERVICES_DISCOVERY = "/cdm/servicesDiscovery";
+
+        public HPDevice.DeviceType GetDeviceType(string ip)
+        {
+            UIOResponse response = new UIOResponse();
+            try
+            {
+              
+                logger.Info("Requesting LEDM for discovery tree ");
+                HPDevice.NetResponseCode = System.Net.HttpStatusCode.Continue;
+
+                string responseStr = httpUtil.ReadCdmServiceData(ip, DISCOVERY_TREE);
+
+                if (HPDevice.NetResponseCode == System.Net.HttpStatusCode.OK)
+                {
+                    if (responseStr.Contains(SERVICES_DISCOVERY))
+                    {
+                        logger.Info("Device Type: Partial CDM ");
+                        HPDevice.Type = HPDevice.DeviceType.PartialCDM;
+                        return HPDevice.DeviceType.PartialCDM;
+                    }
+                    else
+                    {
+                        logger.Info("/cdm/servicesDiscovery is not present in DiscoveryTree.xml. Then device supports LEDM only.");
+                        logger.Info("Device Type: LEDM ");
+                        HPDevice.Type = HPDevice.DeviceType.LEDM;
+                        return HPDevice.DeviceType.LEDM;
+                    }
+                }
+                else
+                {
+                    logger.Info("Requesting servicesDiscovery");
+                    HPDevice.NetResponseCode = System.Net.HttpStatusCode.Continue;
+
+                    string responseStr1 = httpUtil.ReadCdmServiceData(ip, SERVICES_DISCOVERY);
+
+					if (HPDevice.NetResponseCode == System.Net.HttpStatusCode.OK)
+                    {
+                        logger.Info("Device Type: CDM ");
+                        HPDevice.Type = HPDevice.DeviceType.CDM;
+                        return HPDevice.DeviceType.CDM;
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                logger.Error("Exception while checking the device supports CDM or LEDM." + "Message: - " + e.Message);
+            }
+
+            return HPDevice.DeviceType.None;
+        }
+
+        public HPDevice.DeviceType GetDeviceType(string pid, HPDevice.SelectedPrinterConnectivity printerConnectivity)
+        {
+            UIOResponse response = new UIOResponse();
+            if (printerConnectivity == HPDevice.SelectedPrinterConnectivity.Usb)
+            {
+                HPDevice.PrinterConnectivity = HPDevice.SelectedPrinterConnectivity.Usb;
+                HPDevice.IsUsbPrinter = true;
+                try
+                {
+
+                    logger.Info("Requesting servicesDiscovery");
+
+                    var responseStr = httpUtil.UsbHttpGetAsync(pid, SERVICES_DISCOVERY).Result;
+
+                    if (HPDevice.IsUsbHttpGetSuccess)
+                    {
+                        logger.Info("Device Type: CDM ");
+                        HPDevice.Type = HPDevice.DeviceType.CDM;
+                        return HPDevice.DeviceType.CDM;
+                    }
+                    else
+                    {
+                        logger.Info("Requesting LEDM for discovery tree ");
+                        var responseStr1 = httpUtil.UsbHttpGetAsync(pid, DISCOVERY_TREE).Result;
+                        if (HPDevice.IsUsbHttpGetSuccess)
+                        {
+                            if (responseStr1.Contains(SERVICES_DISCOVERY))
+                            {
+                                logger.Info("Device Type: Partial CDM ");
+                                HPDevice.Type = HPDevice.DeviceType.PartialCDM;
+                                return HPDevice.DeviceType.PartialCDM;
+                            }
+                            else
+                            {
+                                logger.Info("/cdm/servicesDiscovery is not present in DiscoveryTree.xml. Then device supports LEDM only.");
+                                logger.Info("Device Type: LEDM ");
+                                HPDevice.Type = HPDevice.DeviceType.LEDM;
+                                return HPDevice.DeviceType.LEDM;
+                            }
+                        }
+                    }
+
+                }
+                catch (Exception e)
+                {
+                    logger.Error("Exception while checking the device supports CDM or LEDM." + "Message: - " + e.Message);
+                }
+
+            }
+            return HPDevice.DeviceType.None;
+        }
+
+        #endregion
+    }
+}

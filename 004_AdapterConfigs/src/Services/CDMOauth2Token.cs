@@ -1,0 +1,72 @@
+using Hp.Bridge.Logging;
+using HPUIODataProvider.Model;
+using Newtonsoft.Json;
+using System;
+
+namespace HPUIODataProvider.Services
+{
+    public class CDMOauth2Token
+    {
+        const string CDM_OAUTH2_V1_TOKEN = "/cdm/oauth2/v1/token";
+        IOHttpUtil httpUtil = new IOHttpUtil();
+        private static DiagnosticsEventSource logger = Hp.Bridge.Logging.DiagnosticsEventSource.Log;
+
+        /// <summary>
+        /// To Get the CDM Token
+        /// </summary>
+        /// <param name="pid"></param>
+        /// <param name="printerConnectivity"></param>
+        /// <param name="username"></param>
+        /// <param name="password"></param>
+        /// <returns>Response details of the token request</returns>
+        public UIOResponse CreateCDMToken(string pid, HPDevice.SelectedPrinterConnectivity printerConnectivity, string username, string password)
+        {
+            UIOResponse uioResponse = new UIOResponse() { ResponseCode = null, Uri = null, ResponseStatus = null };
+            HttpRequestResponse.Uri = null;
+            HttpRequestResponse.ResponseCode = null;
+            HttpRequestResponse.Status = HttpRequestResponse.ResponseStatus.None;
+            if (printerConnectivity == HPDevice.SelectedPrinterConnectivity.Usb && !string.IsNullOrEmpty(pid))
+            {
+                try
+                {
+                    string inputDataJsonString = JsonConvert.SerializeObject(new HPUIODataProvider.Model.CDMOauth2Token.CDMToken() 
+                                                                            { Grant_type = "password", Username = username, Password= password });
+                    string cdmTokenResponse = null;
+                    HPDevice.UsbHttpResponseCode = null;
+                    cdmTokenResponse = httpUtil.UsbHttpPostAsync(pid, CDM_OAUTH2_V1_TOKEN, inputDataJsonString).Result;
+                    if (!string.IsNullOrEmpty(cdmTokenResponse) && !string.IsNullOrEmpty(HPDevice.UsbHttpResponseCode))
+                    {
+                        try
+                        {
+                            if (HPDevice.UsbHttpResponseCode == "200" || HPDevice.UsbHttpResponseCode == "201")
+                            {
+                                HPUIODataProvider.Model.CDMOauth2Token.CDMTokenResponseDune tokenResponseJson = JsonConvert.DeserializeObject<HPUIODataProvider.Model.CDMOauth2Token.CDMTokenResponseDune>(cdmTokenResponse);
+                                if (null != tokenResponseJson && null != tokenResponseJson.Access_token)
+                                {
+                                    HPDevice.Token = tokenResponseJson.Access_token;
+                                }
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            logger.Error(ex.Message);
+                            throw ex;
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    logger.Error(ex.Message);
+                    throw ex;
+                }
+            }
+            uioResponse.Uri = HttpRequestResponse.Uri;
+            uioResponse.ResponseCode = HttpRequestResponse.ResponseCode;
+            uioResponse.ResponseStatus = HttpRequestResponse.Status.GetDescription();
+            return uioResponse;
+        }
+
+
+    }
+
+}
