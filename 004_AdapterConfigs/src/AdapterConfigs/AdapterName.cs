@@ -1,4 +1,3 @@
-using System = global::System;
 
 namespace HPUIODataProvider.Model.AdapterConfigs
 {

@@ -1,4 +1,3 @@
-using System = global::System;
 
 namespace HPUIODataProvider.Model.AdapterConfigs
 {
@@ -24,8 +23,8 @@ namespace HPUIODataProvider.Model.AdapterConfigs
         [System.Runtime.Serialization.EnumMemberAttribute(Value = "connected")]
         connected = 3,
         
-        [System.Runtime.Serialization.EnumMemberAttribute(Value = "connctedLocal")]
-        connctedLocal = 4,
+        [System.Runtime.Serialization.EnumMemberAttribute(Value = "connectedLocal")]
+        connectedLocal = 4,
         
         [System.Runtime.Serialization.EnumMemberAttribute(Value = "connectedInternet")]
         connectedInternet = 5,

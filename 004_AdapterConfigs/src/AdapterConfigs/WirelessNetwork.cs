@@ -1,4 +1,3 @@
-using System = global::System;
 
 namespace HPUIODataProvider.Model.AdapterConfigs
 {
@@ -21,15 +20,15 @@ namespace HPUIODataProvider.Model.AdapterConfigs
     
         [Newtonsoft.Json.JsonProperty("wpaVersion", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
-        public WpaVersion WpaVersion { get; set; }
+        public CDMBaseObjects.wpaVersion WpaVersion { get; set; }
     
         [Newtonsoft.Json.JsonProperty("encryptionType", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
-        public EncryptionType EncryptionType { get; set; }
+        public CDMBaseObjects.encryptionTypes EncryptionType { get; set; }
     
         [Newtonsoft.Json.JsonProperty("authenticationMode", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
-        public AuthenticationMode AuthenticationMode { get; set; }
+        public CDMBaseObjects.authenticationMode AuthenticationMode { get; set; }
     
         [Newtonsoft.Json.JsonProperty("wpsSupport", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]

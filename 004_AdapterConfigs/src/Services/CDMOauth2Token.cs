@@ -29,8 +29,8 @@ namespace HPUIODataProvider.Services
             {
                 try
                 {
-                    string inputDataJsonString = JsonConvert.SerializeObject(new HPUIODataProvider.Model.CDMOauth2Token.CDMToken() 
-                                                                            { Grant_type = "password", Username = username, Password= password });
+                    string inputDataJsonString = JsonConvert.SerializeObject(new CDMBaseObjects.CDMTokenRequestsDunePin() 
+                                                                            { grant_type = "password", username = username, password= password });
                     string cdmTokenResponse = null;
                     HPDevice.UsbHttpResponseCode = null;
                     cdmTokenResponse = httpUtil.UsbHttpPostAsync(pid, CDM_OAUTH2_V1_TOKEN, inputDataJsonString).Result;
@@ -40,10 +40,10 @@ namespace HPUIODataProvider.Services
                         {
                             if (HPDevice.UsbHttpResponseCode == "200" || HPDevice.UsbHttpResponseCode == "201")
                             {
-                                HPUIODataProvider.Model.CDMOauth2Token.CDMTokenResponseDune tokenResponseJson = JsonConvert.DeserializeObject<HPUIODataProvider.Model.CDMOauth2Token.CDMTokenResponseDune>(cdmTokenResponse);
-                                if (null != tokenResponseJson && null != tokenResponseJson.Access_token)
+                                CDMBaseObjects.CDMTokenResponsedune tokenResponseJson = JsonConvert.DeserializeObject<CDMBaseObjects.CDMTokenResponsedune>(cdmTokenResponse);
+                                if (null != tokenResponseJson && null != tokenResponseJson.access_token)
                                 {
-                                    HPDevice.Token = tokenResponseJson.Access_token;
+                                    HPDevice.Token = tokenResponseJson.access_token;
                                 }
                             }
                         }

@@ -43,7 +43,7 @@ namespace HPUIODataProvider.RestUSBCommunication
         {
             UsbRawStream stream = null;
             
-            _usbDevice.OpenDevice(DeviceMode.Overlapped, DeviceMode.Overlapped, ShareMode.ShareRead | ShareMode.ShareWrite);
+            _usbDevice.OpenDevice(HPUIODataProvider.DeviceMode.Overlapped, HPUIODataProvider.DeviceMode.Overlapped, ShareMode.ShareRead | ShareMode.ShareWrite);
             var handle = _usbDevice.Handle;
 
             if (handle.IsInvalid)

@@ -42,7 +42,7 @@ namespace HPUIODataProvider.Services
             };
             HttpRequestResponse.Uri = null;
             HttpRequestResponse.ResponseCode = null;
-            HttpRequestResponse.Status = Services.HttpRequestResponse.ResponseStatus.None;
+            HttpRequestResponse.Status = HttpRequestResponse.ResponseStatus.None;
             SuppliesStatus = null;
             try
             {
@@ -82,7 +82,7 @@ namespace HPUIODataProvider.Services
             };
             HttpRequestResponse.Uri = null;
             HttpRequestResponse.ResponseCode = null;
-            HttpRequestResponse.Status = Services.HttpRequestResponse.ResponseStatus.None;
+            HttpRequestResponse.Status = HttpRequestResponse.ResponseStatus.None;
             inkLevel = null;
             try
             {
@@ -123,7 +123,7 @@ namespace HPUIODataProvider.Services
             };
             HttpRequestResponse.Uri = null;
             HttpRequestResponse.ResponseCode = null;
-            HttpRequestResponse.Status = Services.HttpRequestResponse.ResponseStatus.None;
+            HttpRequestResponse.Status = HttpRequestResponse.ResponseStatus.None;
             totalImpressions = null;
             try
             {
@@ -162,7 +162,7 @@ namespace HPUIODataProvider.Services
             };
             HttpRequestResponse.Uri = null;
             HttpRequestResponse.ResponseCode = null;
-            HttpRequestResponse.Status = Services.HttpRequestResponse.ResponseStatus.None;
+            HttpRequestResponse.Status = HttpRequestResponse.ResponseStatus.None;
             warrantyStatus = null;
 
             try
@@ -170,7 +170,7 @@ namespace HPUIODataProvider.Services
                 warrantyStatus = GetSupplyWarrantyStatusLEDM();
                 if (warrantyStatus == null || warrantyStatus?.Count == 0)
                 {
-                    if (HttpRequestResponse.Status != Services.HttpRequestResponse.ResponseStatus.XmlNodeDoesNotExist &&
+                    if (HttpRequestResponse.Status != HttpRequestResponse.ResponseStatus.XmlNodeDoesNotExist &&
                         HPDevice.Type != HPDevice.DeviceType.LEDM)
                     {
                         warrantyStatus = GetSupplyWarrantyStatusCDM();
@@ -204,7 +204,7 @@ namespace HPUIODataProvider.Services
             };
             HttpRequestResponse.Uri = null;
             HttpRequestResponse.ResponseCode = null;
-            HttpRequestResponse.Status = Services.HttpRequestResponse.ResponseStatus.None;
+            HttpRequestResponse.Status = HttpRequestResponse.ResponseStatus.None;
             peptoData = null;
             try
             {

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Microsoft.Win32.SafeHandles;
 
 namespace HPUIODataProvider
@@ -83,6 +84,45 @@ namespace HPUIODataProvider
         /// Opens the device with default settings.
         /// </summary>
         void OpenDevice();
+
+        /// <summary>
+        /// Closes the device.
+        /// </summary>
+        void CloseDevice();
         
+    }
+
+    // Raw USB device opened through its device path
+    internal class RawUsbDevice : IRawUsbDevice
+    {
+        public RawUsbDevice(string devicePath)
+        {
+            DevicePath = devicePath;
+        }
+
+        public SafeFileHandle Handle { get; private set; }
+
+        public bool IsOpen
+        {
+            get { return Handle != null && !Handle.IsInvalid && !Handle.IsClosed; }
+        }
+
+        public string DevicePath { get; private set; }
+
+        public void OpenDevice(DeviceMode readMode, DeviceMode writeMode, ShareMode shareMode)
+        {
+            FileOptions options = (readMode == DeviceMode.Overlapped || writeMode == DeviceMode.Overlapped) ? FileOptions.Asynchronous : FileOptions.None;
+            Handle = File.OpenHandle(DevicePath, FileMode.Open, FileAccess.ReadWrite, (FileShare)shareMode, options);
+        }
+
+        public void OpenDevice()
+        {
+            OpenDevice(DeviceMode.None, DeviceMode.None, ShareMode.ShareRead | ShareMode.ShareWrite);
+        }
+
+        public void CloseDevice()
+        {
+            Handle?.Dispose();
+        }
     }
 }

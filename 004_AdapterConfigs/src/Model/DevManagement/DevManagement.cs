@@ -1,18 +1,9 @@
-using HPUIODataProvider.Model.ProxyConfig;
+using ProxyConfig = CDMBaseObjects.CDMProxyConfiguration;
 using Hp.Bridge.Logging;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
-using Windows.ApplicationModel.Core;
 using System.Text;
-using Windows.Foundation.Collections;
-using Windows.UI.Core;
-using Windows.UI.Xaml;
-using Windows.UI.Xaml.Controls;
-using Windows.UI.Xaml.Controls.Primitives;
-using Windows.UI.Xaml.Data;
-using Windows.UI.Xaml.Input;
-using Windows.UI.Xaml.Media;
 using System.Xml;
 
 
@@ -112,9 +103,9 @@ namespace HPUIODataProvider.Services
                 ProxyConfig proxyConfigs = GetProxyConfig();
                 if (proxyConfigs != null)
                 {
-                    proxyConfigCollection.Add("Enabled", proxyConfigs.HttpProxy?.Enabled?.ToString());
-                    proxyConfigCollection.Add("Port", proxyConfigs.HttpProxy?.Port.ToString());
-                    proxyConfigCollection.Add("Address", proxyConfigs.HttpProxy?.Address?.ToString());
+                    proxyConfigCollection.Add("Enabled", proxyConfigs.httpProxy?.enabled?.ToString());
+                    proxyConfigCollection.Add("Port", proxyConfigs.httpProxy?.port.ToString());
+                    proxyConfigCollection.Add("Address", proxyConfigs.httpProxy?.address?.ToString());
                     return proxyConfigCollection;
                 }
                 else

@@ -1,14 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Windows.Foundation.Collections;
-using Windows.UI.Xaml;
-using Windows.UI.Xaml.Controls;
-using Windows.UI.Xaml.Controls.Primitives;
-using Windows.UI.Xaml.Data;
-using Windows.UI.Xaml.Input;
-using Windows.UI.Xaml.Media;
 using System.Net.Http;
-using HPUIODataProvider.Model.FirmwareUpdateConfigs;
+using FirmwareUpdateConfigs = CDMBaseObjects.CDMAFUUpdateConfig;
 using Hp.Bridge.Logging;
 using Newtonsoft.Json;
 
@@ -70,8 +63,8 @@ namespace HPUIODataProvider.Services
                 FirmwareUpdateConfigs firmwareUpdateConfigs = GetFirmwareUpdateConfigs();
                 if (firmwareUpdateConfigs != null)
                 {
-                    firmwareUpdateConfigCollection.Add("AutoUpdateEnabled", firmwareUpdateConfigs.AutoUpdateEnabled?.ToString());
-                    firmwareUpdateConfigCollection.Add("AutoUpdateEnabledIsEditable", firmwareUpdateConfigs.AutoUpdateEnabledIsEditable?.ToString());
+                    firmwareUpdateConfigCollection.Add("AutoUpdateEnabled", firmwareUpdateConfigs.autoUpdateEnabled?.ToString());
+                    firmwareUpdateConfigCollection.Add("AutoUpdateEnabledIsEditable", firmwareUpdateConfigs.autoUpdateEnabledIsEditable?.ToString());
                     return firmwareUpdateConfigCollection;
                 }
                 else

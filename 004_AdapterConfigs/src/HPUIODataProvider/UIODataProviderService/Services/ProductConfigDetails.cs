@@ -1,4 +1,3 @@
-using HPUIODataProvider.Model.Event;
 using HPUIODataProvider.Model.SystemIdentity;
 using Hp.Bridge.Logging;
 using Newtonsoft.Json;

@@ -1,5 +1,4 @@
 using HPUIODataProvider.Model.AdapterConfigs;
-using HPUIODataProvider.Model.WirelessConfig;
 using Hp.Bridge.Logging;
 using Newtonsoft.Json;
 using System;
@@ -530,10 +529,10 @@ namespace HPUIODataProvider.Services
             try
             {
                 logger.Info("GET  " + IO_WIRELESS_CONFIG);
-                Model.WirelessConfig.WirelessConfig wirelessConfig = GetWirelessConfig();
+                CDMBaseObjects.WlanProfile wirelessConfig = GetWirelessConfig();
                 if (wirelessConfig != null)
                 {
-                    string preferredProfile = wirelessConfig.PreferredProfile;
+                    string preferredProfile = wirelessConfig.preferredProfile;
                     if (preferredProfile != null)
                     {
                         string activeWiFiSsid = preferredProfile;
@@ -542,11 +541,11 @@ namespace HPUIODataProvider.Services
                             string activeWifiProfileSsid = string.Empty;
                             if (string.Equals("wlanProfile1", activeWiFiSsid))
                             {
-                                activeWifiProfileSsid = wirelessConfig.WlanProfile1.Ssid != null ? wirelessConfig.WlanProfile1.Ssid : null;
+                                activeWifiProfileSsid = wirelessConfig.wlanProfile1.ssid != null ? wirelessConfig.wlanProfile1.ssid : null;
                             }
                             if (string.Equals("wlanProfile2", activeWiFiSsid))
                             {
-                                activeWifiProfileSsid = wirelessConfig.WlanProfile2.Ssid != null ? wirelessConfig.WlanProfile2.Ssid : null;
+                                activeWifiProfileSsid = wirelessConfig.wlanProfile2.ssid != null ? wirelessConfig.wlanProfile2.ssid : null;
                             }
                             if (!string.IsNullOrEmpty(activeWifiProfileSsid))
                             {
@@ -902,7 +901,7 @@ namespace HPUIODataProvider.Services
             return null;
         }
 
-        private Model.WirelessConfig.WirelessConfig GetWirelessConfig()
+        private CDMBaseObjects.WlanProfile GetWirelessConfig()
         {
             try
             {
@@ -920,7 +919,7 @@ namespace HPUIODataProvider.Services
                 if (!string.IsNullOrEmpty(response))
                 {
                     logger.Info("Deserializing " + IO_WIRELESS_CONFIG);
-                    return JsonConvert.DeserializeObject<Model.WirelessConfig.WirelessConfig>(response);
+                    return JsonConvert.DeserializeObject<CDMBaseObjects.WlanProfile>(response);
                 }
                 if (HttpRequestResponse.ResponseCode != null && !HttpRequestResponse.ResponseCode.Equals("401"))
                 {

@@ -8,7 +8,6 @@ namespace HPUIODataProvider
     using System.Net.Http;
     using System.Net.Http.Headers;
     using System.Runtime.InteropServices;
-    using System.Runtime.InteropServices.WindowsRuntime;
     using System.Security.Cryptography.X509Certificates;
     using System.Text;
     using System.Text.RegularExpressions;

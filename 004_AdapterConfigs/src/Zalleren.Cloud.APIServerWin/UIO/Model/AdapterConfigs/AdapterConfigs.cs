@@ -331,7 +331,7 @@ namespace HPUIODataProvider.Model.AdapterConfigs {
         
         [JsonProperty("band", Required=Newtonsoft.Json.Required.DisallowNull, NullValueHandling=NullValueHandling.Ignore)]
         [JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
-        public Band Band { get; set; }
+        public CDMBaseObjects.Band Band { get; set; }
         
         [JsonProperty("wirelessNetwork", Required=Newtonsoft.Json.Required.DisallowNull, NullValueHandling=NullValueHandling.Ignore)]
         public WirelessNetwork WirelessNetwork { get; set; }
