@@ -9,6 +9,7 @@ using HP.Jarvis.ValueStore;
 using HP.Jarvis.DevSettings;
 using HP.Jarvis.Auth;
 using HP.Jarvis.Storage;
+using Nito.AsyncEx;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -723,6 +724,7 @@ namespace CDMTelemetry
                 eventData.Add("valveControllerMetadata", _valveControllerMetaData?.ToDictionary());
                 eventData.Add("events", eventDataArray);
                 _logHelper?.LogInfo(LogLevel.debug, () => string.Format("SendCDMTelemetryEventDetails values:{0}", (object)eventDetails));
+                Publisher?.Publish(JarvisDataCollectionEventName.CdmEvent, eventData);
 
             }
             catch (Exception ex)
