@@ -23,6 +23,8 @@ namespace HPUIODataProvider
         public HPDevice.DeviceType GetDeviceType(string ip)
         {
             UIOResponse response = new UIOResponse();
+            HPDevice.IP = ip;
+            HPDevice.IsUsbPrinter = false;
             try
             {
               
@@ -77,6 +79,7 @@ namespace HPUIODataProvider
             {
                 HPDevice.PrinterConnectivity = HPDevice.SelectedPrinterConnectivity.Usb;
                 HPDevice.IsUsbPrinter = true;
+                HPDevice.PID = pid;
                 try
                 {
 
