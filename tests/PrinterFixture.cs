@@ -23,6 +23,8 @@ namespace Tests
     {
         public static readonly string SampleData = Path.Combine(AppContext.BaseDirectory, "data");
 
+        private static readonly string VariantsFolder = Path.Combine(Path.GetTempPath(), "printer-variants-" + Environment.ProcessId);
+
         private readonly WebApplication _printer;
 
         public PrinterFixture()
@@ -42,7 +44,7 @@ namespace Tests
         /// <summary>Starts a second printer on a copy of the sample data changed by the caller; dispose it to stop it.</summary>
         public static WebApplication StartVariant(Action<string> change, out string address, out int httpPort)
         {
-            string folder = Path.Combine(Path.GetTempPath(), "printer-" + Guid.NewGuid().ToString("N"));
+            string folder = Path.Combine(VariantsFolder, Guid.NewGuid().ToString("N"));
             foreach (string file in Directory.GetFiles(SampleData, "*", SearchOption.AllDirectories))
             {
                 string target = Path.Combine(folder, Path.GetRelativePath(SampleData, file));
@@ -68,6 +70,10 @@ namespace Tests
         public void Dispose()
         {
             _printer.DisposeAsync().AsTask().Wait();
+            if (Directory.Exists(VariantsFolder))
+            {
+                Directory.Delete(VariantsFolder, true);
+            }
         }
     }
 }
