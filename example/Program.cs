@@ -1,4 +1,5 @@
-// The example: names a printer (an address such as 127.0.0.1:5443, or usb:<pid>) and prints what the library reads from it.
+// The example: names a printer (an address such as 127.0.0.1:5443, or usb:<pid> with an optional user and password
+// for the printer's CDM token) and prints what the library reads from it.
 using System;
 using Caliburn.Micro;
 using CDMTelemetry;
@@ -17,6 +18,11 @@ class Program
     static void Main(string[] args)
     {
         string printer = args.Length > 0 ? args[0] : "127.0.0.1:5443";
+        if (printer.StartsWith("usb:") && args.Length > 2)
+        {
+            UIOResponse token = new CDMOauth2Token().CreateCDMToken(printer.Substring(4), HPDevice.SelectedPrinterConnectivity.Usb, args[1], args[2]);
+            Console.WriteLine("CDM token: [" + token.Uri + " " + token.ResponseCode + " " + token.ResponseStatus + "]");
+        }
         var factory = new HPDeviceFactory();
         HPDevice.DeviceType type = printer.StartsWith("usb:")
             ? factory.GetDeviceType(printer.Substring(4), HPDevice.SelectedPrinterConnectivity.Usb)

@@ -1,46 +1,49 @@
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Text;
-using System.Threading.Tasks;
 using HPUIODataProvider.RestUSBCommunication;
 using Xunit;
 
 namespace Tests
 {
+    /// <summary>
+    /// P11: HttpProxy.DoRequest writes an HttpRequest on a stream and parses the HttpResponse; here the stream is a
+    /// connection to the printer stand-in's plain HTTP port (the raw USB stream needs the Windows registry lookup).
+    /// </summary>
+    [Collection("Printer")]
     public class HttpProxyTests
     {
-        [Fact]
-        public void DoRequestWritesTheRequestAndParsesTheResponse()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            string received = null;
-            Task server = Task.Run(() =>
-            {
-                using (TcpClient peer = listener.AcceptTcpClient())
-                using (var reader = new StreamReader(peer.GetStream(), Encoding.ASCII))
-                {
-                    received = reader.ReadLine();
-                    while (reader.ReadLine().Length > 0) { }
-                    byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 5\r\n\r\nhello");
-                    peer.GetStream().Write(reply, 0, reply.Length);
-                }
-            });
+        private readonly PrinterFixture _printer;
 
+        public HttpProxyTests(PrinterFixture printer)
+        {
+            _printer = printer;
+        }
+
+        [Fact]
+        public void DoRequest_ReadsContentLengthAndChunkedBodiesAnd404_OnOneStream()
+        {
             using (var client = new TcpClient())
             {
-                client.Connect(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
+                client.Connect(IPAddress.Loopback, _printer.HttpPort);
                 var proxy = new HttpProxy();
-                var result = proxy.DoRequest(client.GetStream(), new HttpRequest("/DevMgmt/ProductConfigDyn.xml").Request);
+                HttpResponse Get(string path)
+                {
+                    Assert.Equal(HttpProxyReturnValue.Success, proxy.DoRequest(client.GetStream(), new HttpRequest(path).Request));
+                    return proxy.Response;
+                }
 
-                Assert.Equal(HttpProxyReturnValue.Success, result);
-                Assert.Equal("200", proxy.Response.ResponseCode);
-                Assert.Equal("hello", proxy.Response.ResponseStringData);
+                HttpResponse ledm = Get("/DevMgmt/ProductConfigDyn.xml");
+                HttpResponse cdm = Get("/cdm/system/v1/identity");
+                HttpResponse missing = Get("/cdm/system/v1/missing");
+
+                Assert.Equal("200", ledm.ResponseCode);
+                Assert.Equal(File.ReadAllText(Path.Combine(PrinterFixture.SampleData, "DevMgmt", "ProductConfigDyn.xml")), ledm.ResponseStringData);
+                Assert.Equal(("200", "chunked"), (cdm.ResponseCode, cdm.GetHeaderValue("TRANSFER-ENCODING")));
+                Assert.Equal(File.ReadAllText(Path.Combine(PrinterFixture.SampleData, "cdm", "system", "v1", "identity.json")), cdm.ResponseStringData);
+                Assert.Equal("404", missing.ResponseCode);
+                Assert.Empty(missing.ResponseData);
             }
-            server.Wait();
-            listener.Stop();
-            Assert.Equal("GET /DevMgmt/ProductConfigDyn.xml HTTP/1.1", received);
         }
     }
 }

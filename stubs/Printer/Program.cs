@@ -2,13 +2,15 @@
 // resources: GET /cdm/<path> answers data/cdm/<path>.json (CDM, JSON, sent chunked); GET /DevMgmt/<path> and
 // /IoMgmt/<path> answer data/DevMgmt|IoMgmt/<path>, with ".xml" added when the path has no extension (LEDM,
 // XML, sent with Content-Length); anything else is 404. POST /cdm/oauth2/v1/token answers an access token for
-// the user and password in data/credentials.json, 401 for others. It listens on 127.0.0.1 over HTTPS with the
-// self-signed certificate cert.pem/key.pem (for 127.0.0.1) and the same over plain HTTP on a second port, the
-// one the USB stand-in writes its requests to.
+// the user and password in data/credentials.json, 401 for others; the paths listed under "bearer_resources" in
+// credentials.json (none in the sample) answer 401 to a request without "Authorization: Bearer <access_token>".
+// It listens on 127.0.0.1 over HTTPS with the self-signed certificate cert.pem/key.pem (for 127.0.0.1) and the
+// same over plain HTTP on a second port, the one the USB stand-in writes its requests to.
 // Run: dotnet run --project stubs/Printer -- [--data <folder>] [--https-port <port>] [--http-port <port>]
 // Defaults: the data folder beside the program, HTTPS port 18443, HTTP port 18080.
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using System.Text.Json;
@@ -53,9 +55,9 @@ namespace Stubs.Printer
         private static async Task Answer(HttpContext context, string dataFolder)
         {
             string path = context.Request.Path.Value;
+            JsonElement credentials = JsonDocument.Parse(File.ReadAllText(Path.Combine(dataFolder, "credentials.json"))).RootElement;
             if (HttpMethods.IsPost(context.Request.Method) && path == "/cdm/oauth2/v1/token")
             {
-                JsonElement credentials = JsonDocument.Parse(File.ReadAllText(Path.Combine(dataFolder, "credentials.json"))).RootElement;
                 JsonElement request = (await JsonDocument.ParseAsync(context.Request.Body)).RootElement;
                 if (Text(request, "username") != Text(credentials, "username") || Text(request, "password") != Text(credentials, "password"))
                 {
@@ -64,6 +66,13 @@ namespace Stubs.Printer
                 }
                 context.Response.ContentType = "application/json";
                 await context.Response.WriteAsync(JsonSerializer.Serialize(new { access_token = Text(credentials, "access_token"), token_type = "Bearer" }));
+                return;
+            }
+
+            if (credentials.TryGetProperty("bearer_resources", out JsonElement guarded) && guarded.EnumerateArray().Any(resource => resource.GetString() == path)
+                && context.Request.Headers.Authorization != "Bearer " + Text(credentials, "access_token"))
+            {
+                context.Response.StatusCode = StatusCodes.Status401Unauthorized;
                 return;
             }
 
