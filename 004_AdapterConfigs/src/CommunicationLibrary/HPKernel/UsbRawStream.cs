@@ -8,14 +8,14 @@ namespace HPUIODataProvider.RestUSBCommunication
     /// </summary>
     public class UsbRawStream : Stream
     {
-        private readonly string _productId;
-        private readonly bool _winUsb;
         private FileStream _deviceStream;
 
+        /// <summary>
+        /// The device is read and written through its handle alike for either driver, so the product id and the
+        /// WinUSB flag only name the device
+        /// </summary>
         public UsbRawStream(string productId, bool winUsb)
         {
-            _productId = productId;
-            _winUsb = winUsb;
         }
 
         /// <summary>
