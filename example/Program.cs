@@ -28,6 +28,11 @@ class Program
             ? factory.GetDeviceType(printer.Substring(4), HPDevice.SelectedPrinterConnectivity.Usb)
             : factory.GetDeviceType(printer);
         Console.WriteLine("Device type: " + type);
+        if (type == HPDevice.DeviceType.None)
+        {
+            Console.WriteLine("No printer answered at " + printer + ".");
+            Environment.Exit(1);
+        }
 
         var product = new ProductConfigDetails();
         Show("Firmware version", product.GetFWVersion(out string fwVersion), fwVersion);

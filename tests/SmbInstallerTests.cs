@@ -65,6 +65,12 @@ namespace Tests
             Assert.Contains(100, _progress.Values);
             Assert.True(_installer.IsPrintQueueAlreadyInstalled()); // the queue's container id is the dashed UUID
 
+            // Installed again: the printer's queue exists, so the install counts as done and adds no queue.
+            Assert.True(await _installer.InstallPrintDriverSoftware());
+            Assert.Equal("IXVEVO Printer (127.0.0.1)", _data.InstalledPrintQueueName);
+            string uuid = Guid.ParseExact(_data.SelectedPrinter.Uuid, "N").ToString();
+            Assert.Single(new PrintScanDoctor().GetInstalledPrintQueues(true, true, true, true, true), q => q.ContainerID == uuid);
+
             _data.SelectedPrinter.Uuid = "zzzzzzzz-zzzz-zzzz-zzzz-zzzzzzzzzzzz";
             Assert.False(await _installer.InstallPrintDriverSoftware());
             Assert.Equal("[FailedInvalidUUID]", _data.DriverFailureResponse);

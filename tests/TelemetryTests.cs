@@ -118,8 +118,10 @@ namespace Tests
                 new PaaSObject { Stage = PaaSObjectStage.Shipped, Uuid = "uuid-1", Product_number = "P1", Shipping_date = "2024-05-02" });
             dc.ClickEventAction(ClickEvent.ODErrorScreen, CardType.Unknown,
                 JObject.Parse("{\"reason\":\"E42\",\"appSessionId\":\"session-7\",\"fwVersion\":\"1.2\"}"));
+            dc.ClickEventAction(ClickEvent.PaasCard, CardType.Paas);
+            dc.ClickEventAction(ClickEvent.PaasCard);
 
-            Assert.Equal(3, received.Count);
+            Assert.Equal(5, received.Count);
             Assert.Equal("simpleUi", Event(received[0])["eventCategory"]);
             Assert.Equal(AppId, Meta(received[0], "appInstanceId"));
             IDictionary<object, object> scan = Detail(received[0]);
@@ -134,6 +136,10 @@ namespace Tests
             Assert.Equal("GenericError", Detail(received[2])["screenName"]);
             Assert.Equal("errorCode=E42&fwVersion=1.2", Detail(received[2])["actionAuxParams"]);
             Assert.Equal("session-7", Held(ReservedValueStoreKey.UcdeCorrelationId));
+
+            // A click's card type is for that click only: the next one has the map's own screen mode.
+            Assert.Equal("Paas", Detail(received[3])["screenMode"]);
+            Assert.Equal("OrderPlaced", Detail(received[4])["screenMode"]);
         }
 
         [Fact]

@@ -146,7 +146,7 @@ namespace HP.Jarvis.DataCollection
             }
         }
 
-        public class SimpleUiEvent
+        public struct SimpleUiEvent
         {
             public SimpleUiEvent(string action, string screenName, string activity, string screenPath, string screenMode, string controlName, string controlDetail, string actionAuxParams)
             {

@@ -1,5 +1,6 @@
 // Stand-in for the maker's driver installer Hp.PrintScanDoctor (Windows print spooler and driver downloads):
-// the print queues live in memory; installing a network printer checks its IP address and UUID and adds a queue,
+// the print queues live in memory; installing a network printer checks its IP address and UUID and adds a queue
+// (none when a queue for that UUID exists: FailedToCreatePrintQueue),
 // staging a driver checks the product number. Other queues come only from AddPrintQueue (a test's own call).
 using System;
 using System.Collections.Generic;
@@ -62,7 +63,12 @@ namespace Hp.PrintScanDoctor
                 return new PsdrInstallPrinterResponse { Result = PsdrResult.FailedInvalidUUID };
 
             var queue = new PrintQueue { FriendlyName = "IXVEVO Printer (" + request.IpAddress + ")", ContainerID = request.UUId };
-            AddPrintQueue(queue);
+            lock (Queues)
+            {
+                if (Queues.Any(q => q.ContainerID == request.UUId))
+                    return new PsdrInstallPrinterResponse { Result = PsdrResult.FailedToCreatePrintQueue };
+                Queues.Add(queue);
+            }
             return new PsdrInstallPrinterResponse { Result = PsdrResult.Success, PrintQueueName = queue.FriendlyName };
         }
 
