@@ -1,6 +1,8 @@
+using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 using HPUIODataProvider.RestUSBCommunication;
 using Xunit;
 
@@ -44,6 +46,27 @@ namespace Tests
                 Assert.Equal("404", missing.ResponseCode);
                 Assert.Empty(missing.ResponseData);
             }
+        }
+
+        // The stream ends early: in the headers, in a Content-Length body, in a chunk's data, in a chunk size line.
+        [Theory]
+        [InlineData("HTTP/1.1 200 OK\r\nContent-Length: 10\r\n")]
+        [InlineData("HTTP/1.1 200 OK\r\nContent-Length: 10\r\n\r\nabc")]
+        [InlineData("HTTP/1.1 200 OK\r\nTransfer-Encoding: chunked\r\n\r\na\r\nabc")]
+        [InlineData("HTTP/1.1 200 OK\r\nTransfer-Encoding: chunked\r\n\r\n5\r\nhello\r\n")]
+        public void DoRequest_StreamEndingEarly_IsAReadException(string response)
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, response);
+            using (var stream = new FileStream(file, FileMode.Open))
+            {
+                var proxy = new HttpProxy();
+                var request = Task.Run(() => proxy.DoRequest(stream, new HttpRequest("/cdm/system/v1/identity").Request));
+
+                Assert.True(request.Wait(TimeSpan.FromSeconds(10)));
+                Assert.Equal(HttpProxyReturnValue.ReadException, request.Result);
+            }
+            File.Delete(file);
         }
     }
 }

@@ -1,8 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Security;
 using HPUIODataProvider;
+using HPUIODataProvider.Model.Supplies.SuppliesPublic;
 using HPUIODataProvider.Services;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 using Xunit;
 
 namespace Tests
@@ -33,6 +38,7 @@ namespace Tests
 
             Assert.Equal(File.ReadAllText(Path.Combine(PrinterFixture.SampleData, "cdm", "system", "v1", "identity.json")), payload);
             Assert.Equal(("/cdm/system/v1/identity", "200", "OK"), (response.Uri, response.ResponseCode, response.ResponseStatus));
+            Assert.False(ServicePointManager.ServerCertificateValidationCallback(null, null, null, SslPolicyErrors.RemoteCertificateChainErrors));
         }
 
         [Fact]
@@ -73,10 +79,11 @@ namespace Tests
             Assert.Equal(("LC0037B2", "37", "low", "true"), (pepto["CMY"].SerialNumber, pepto["CMY"].ConsumablePercentageLevelRemaining, pepto["CMY"].ConsumableState, pepto["CMY"].IsRefilled));
             Assert.Equal("4321", impressions);
             Assert.Equal(("/DevMgmt/ProductUsageDyn.xml", "200", "OK"), (response.Uri, response.ResponseCode, response.ResponseStatus));
+            Assert.Equal("\"none\"", JsonConvert.SerializeObject(Anonymous.None, new StringEnumConverter())); // a CDM supply's state reason
         }
 
         [Fact]
-        public void P5_Adapters_ComeFromAdapterConfigsAndLedmProtocols()
+        public void P5_Adapters_ComeFromLedmIoMgmtThenAdapterConfigs()
         {
             new HPDeviceFactory().GetDeviceType(_printer.Address);
             var adapters = new AdaptersInfo();
@@ -87,23 +94,24 @@ namespace Tests
             adapters.GetHostName(out string hostName);
             adapters.GetIPv4Settings(out Dictionary<string, string> ipv4);
             adapters.GetIPv6Settings(out Dictionary<string, string> ipv6);
-            adapters.GetIPVersionSupport(out List<string> ipVersions);
+            UIOResponse versionResponse = adapters.GetIPVersionSupport(out List<string> ipVersions);
             adapters.GetIpV6LinkLocalAddress(out Dictionary<string, string> linkLocal);
             adapters.GetFrequencyBandSupport(out List<string> bands);
 
-            Assert.Equal(new Dictionary<string, string> { { "Eth0", "wiredEthernet" }, { "Wifi0", "wifiStation" } }, types);
+            Assert.Equal(new Dictionary<string, string> { { "Eth0", "Ethernet" }, { "Wifi0", "Wifi" } }, types);
             Assert.Equal(("wifi0", "a0b1c2d3e4f5", "connected", "wifiStation", "-52"), (active.AdapterName, active.MacAddress, active.ConnectionState, active.AdapterType, active.DBM));
             Assert.Equal(("/cdm/ioConfig/v2/adapterConfigs", "200", "OK"), (response.Uri, response.ResponseCode, response.ResponseStatus));
             Assert.Equal(("10.0.7.42", "STANDIN4200"), (activeIp, hostName));
             Assert.Equal(("192.168.1.42", "255.255.255.0", "192.168.1.1", "DHCP"), (ipv4["IPv4Address"], ipv4["SubnetMask"], ipv4["DefaultGateway"], ipv4["ConfigMethod"]));
-            Assert.Equal(("fe80::1a2b:3cff:fe4d:5e6f", "64", "LINK_LOCAL"), (ipv6["IPv6Address"], ipv6["IPAddressPrefixLength"], ipv6["IPConfigMethod"]));
+            Assert.Equal(("fe80::1a2b:3cff:fe4d:5e6f", "64", "LINK_LOCAL"), (ipv6["IPv6Address"], ipv6["IPAddressPrefixLength"], ipv6["IPConfigMethod"])); // the first of two addresses
             Assert.Equal(new[] { "ipv4", "ipv6" }, ipVersions);
-            Assert.Equal(new Dictionary<string, string> { { "WiFi0_IPv6LinkLocalAddress", "fe80::a2b1:c2ff:fed3:e4f5" } }, linkLocal);
+            Assert.Equal("/IoMgmt/Adapters/Wifi0/Protocols", versionResponse.Uri);
+            Assert.Equal(new Dictionary<string, string> { { "WiFi0_IPv6LinkLocalAddress", "fe80::1a2b:3cff:fe4d:5e6f" } }, linkLocal); // Wifi1, Eth0, Eth1: 404
             Assert.Equal(new[] { "2.4GHz", "5GHz" }, bands);
         }
 
         [Fact]
-        public void P6_WiFi_ActiveNetworkFromCdmAndScannedNetworksFromLedm()
+        public void P6_WiFi_ActiveAndScannedNetworksFromLedm()
         {
             new HPDeviceFactory().GetDeviceType(_printer.Address);
             var wifi = new WiFiDetails();
@@ -111,7 +119,7 @@ namespace Tests
             wifi.GetActiveWiFiDetails(out Dictionary<string, string> active);
             UIOResponse response = wifi.GetSupportedWiFiProfiles(out Dictionary<int, SupportedWiFiDetails> profiles);
 
-            Assert.Equal(new Dictionary<string, string> { { "SSID", "StandInNet-5G" }, { "BSSID", "a0b1c2001122" }, { "Channel", "36" }, { "FrequencyBand", "_5GHz" }, { "SignalStrength", "4" } }, active);
+            Assert.Equal(new Dictionary<string, string> { { "SSID", "StandInNet-24" }, { "BSSID", "a0b1c2001121" }, { "Channel", "6" }, { "FrequencyBand", "2.4GHz" } }, active);
             Assert.Equal(new[] { 1, 2 }, profiles.Keys);
             Assert.Equal(("StandInNet-5G", "36", "aes", "wpa2PSK", "4"), (profiles[1].SSID, profiles[1].Channel, profiles[1].EncryptionType, profiles[1].AuthenticationMode, profiles[1].SignalStrength));
             Assert.Equal(("NeighbourNet", "true"), (profiles[2].SSID, profiles[2].WpsSupport));
@@ -119,14 +127,14 @@ namespace Tests
         }
 
         [Fact]
-        public void P7_InternetCheck_ComesFromInternetDiagnostics()
+        public void P7_InternetCheck_ComesFromLedmIccStatus()
         {
             new HPDeviceFactory().GetDeviceType(_printer.Address);
 
             UIOResponse response = new NetworkServices().GetInternetConnectionStatus(out Dictionary<string, string> status);
 
             Assert.Equal(new Dictionary<string, string> { { "State", "connected" }, { "FailureReason", "none" } }, status);
-            Assert.Equal(("/cdm/network/v1/internetDiagnostics", "200", "OK"), (response.Uri, response.ResponseCode, response.ResponseStatus));
+            Assert.Equal(("/Utilities/ICCStatus", "200", "OK"), (response.Uri, response.ResponseCode, response.ResponseStatus));
         }
 
         [Fact]
@@ -143,14 +151,14 @@ namespace Tests
         }
 
         [Fact]
-        public void P9_FirmwareUpdateConfig_ComesFromCdmConfiguration()
+        public void P9_FirmwareUpdateConfig_ComesFromLedmFirmwareUpdateDyn()
         {
             new HPDeviceFactory().GetDeviceType(_printer.Address);
 
             UIOResponse response = new FirmwareUpdateDetails().GetFirmwareUpdateConfig(out Dictionary<string, string> config);
 
-            Assert.Equal(new Dictionary<string, string> { { "AutoUpdateEnabled", "true" }, { "AutoUpdateEnabledIsEditable", "false" } }, config);
-            Assert.Equal(("/cdm/firmwareUpdate/v2/configuration", "200", "OK"), (response.Uri, response.ResponseCode, response.ResponseStatus));
+            Assert.Equal(new Dictionary<string, string> { { "AutomaticCheck", "enabled" }, { "AutomaticUpdate", "disabled" } }, config);
+            Assert.Equal(("/FirmwareUpdate/FirmwareUpdateDyn.xml", "200", "OK"), (response.Uri, response.ResponseCode, response.ResponseStatus));
         }
 
         // Device type: DiscoveryTree.xml naming /cdm/servicesDiscovery is PartialCDM (P1), without that name LEDM,
@@ -221,6 +229,9 @@ namespace Tests
                 product.GetBornOnDate(out string bornOn);
                 adapters.GetIPv4Settings(out Dictionary<string, string> ipv4);
                 adapters.GetFrequencyBandSupport(out List<string> bands);
+                adapters.GetAdapterType(out Dictionary<string, string> types);
+                adapters.GetIpV6LinkLocalAddress(out Dictionary<string, string> linkLocal);
+                new WiFiDetails().GetActiveWiFiDetails(out Dictionary<string, string> activeWifi);
                 new ConsumableConfigDetails().GetPeptoData(out Dictionary<string, PeptoData> pepto);
 
                 Assert.False(new DevManagement().IsLedmSupported());
@@ -228,6 +239,9 @@ namespace Tests
                 Assert.Equal(new DateTime(2024, 7, 18).ToString(), bornOn);
                 Assert.Equal(("wifi0", "10.0.7.42", "255.255.0.0", "dhcpv4"), (ipv4["AdapterName"], ipv4["IPv4Address"], ipv4["SubnetMask"], ipv4["ConfigMethod"]));
                 Assert.Equal(new[] { "_5GHz" }, bands);
+                Assert.Equal(new Dictionary<string, string> { { "Eth0", "wiredEthernet" }, { "Wifi0", "wifiStation" } }, types);
+                Assert.Equal(new Dictionary<string, string> { { "WiFi0_IPv6LinkLocalAddress", "fe80::a2b1:c2ff:fed3:e4f5" } }, linkLocal);
+                Assert.Equal(new Dictionary<string, string> { { "SSID", "StandInNet-5G" }, { "BSSID", "a0b1c2001122" }, { "Channel", "36" }, { "FrequencyBand", "_5GHz" }, { "SignalStrength", "4" } }, activeWifi);
                 Assert.Equal(new[] { "C", "K", "M", "Y" }, pepto.Keys);
                 Assert.Equal(("CK0058D4", "58", "ok", "false"), (pepto["K"].SerialNumber, pepto["K"].ConsumablePercentageLevelRemaining, pepto["K"].ConsumableState, pepto["K"].IsRefilled));
             }
@@ -251,8 +265,8 @@ namespace Tests
                 Assert.True(new DevManagement().IsLedmSupported());
                 Assert.Empty(inkLevel);
                 Assert.Equal(("/DevMgmt/ConsumableConfigDyn.xml", "404", "InvalidXml"), (inkResponse.Uri, inkResponse.ResponseCode, inkResponse.ResponseStatus));
-                Assert.Null(config);
-                Assert.Equal((null, null, "None"), (fwResponse.Uri, fwResponse.ResponseCode, fwResponse.ResponseStatus));
+                Assert.Equal(new Dictionary<string, string> { { "AutomaticCheck", "enabled" }, { "AutomaticUpdate", "disabled" } }, config);
+                Assert.Equal(("/FirmwareUpdate/FirmwareUpdateDyn.xml", "200", "OK"), (fwResponse.Uri, fwResponse.ResponseCode, fwResponse.ResponseStatus));
             }
         }
 

@@ -28,21 +28,29 @@ namespace Tests
             Environment.SetEnvironmentVariable("HPUIO_USB_PRINTER", Pid + ":" + httpPort);
         }
 
-        // Services discovery first (sample: CDM); without it the discovery tree names it (PartialCDM), and such a printer reads LEDM first.
+        // The sample printer without its discovery tree, plugged in: a CDM printer.
+        private static IDisposable StartCdmPrinter()
+        {
+            var printer = PrinterFixture.StartVariant(folder => File.Delete(Path.Combine(folder, "DevMgmt", "DiscoveryTree.xml")), out _, out int httpPort);
+            PlugIn(httpPort);
+            return printer;
+        }
+
+        // Discovery tree first, as over the network: naming services discovery (sample) it is PartialCDM, and such a printer
+        // reads LEDM first; without the tree, services discovery makes it CDM.
         [Fact]
         public void P1_UsbDeviceType_FollowsTheDiscoveryResources()
         {
-            Assert.Equal(HPDevice.DeviceType.CDM, new HPDeviceFactory().GetDeviceType(Pid, Usb));
+            Assert.Equal(HPDevice.DeviceType.PartialCDM, new HPDeviceFactory().GetDeviceType(Pid, Usb));
 
-            using (PrinterFixture.StartVariant(folder => File.Delete(Path.Combine(folder, "cdm", "servicesDiscovery.json")), out _, out int httpPort))
+            UIOResponse response = new ProductConfigDetails().GetFWVersion(out string fwVersion);
+
+            Assert.Equal("SIP4200_2501A", fwVersion);
+            Assert.Equal(("/DevMgmt/ProductConfigDyn.xml", "200", "OK"), (response.Uri, response.ResponseCode, response.ResponseStatus));
+
+            using (StartCdmPrinter())
             {
-                PlugIn(httpPort);
-                Assert.Equal(HPDevice.DeviceType.PartialCDM, new HPDeviceFactory().GetDeviceType(Pid, Usb));
-
-                UIOResponse response = new ProductConfigDetails().GetFWVersion(out string fwVersion);
-
-                Assert.Equal("SIP4200_2501A", fwVersion);
-                Assert.Equal(("/DevMgmt/ProductConfigDyn.xml", "200", "OK"), (response.Uri, response.ResponseCode, response.ResponseStatus));
+                Assert.Equal(HPDevice.DeviceType.CDM, new HPDeviceFactory().GetDeviceType(Pid, Usb));
             }
         }
 
@@ -63,6 +71,7 @@ namespace Tests
         [Fact]
         public void P3ToP9_UsbServices_ReadTheCdmData()
         {
+            using var printer = StartCdmPrinter();
             new HPDeviceFactory().GetDeviceType(Pid, Usb);
 
             UIOResponse response = new ProductConfigDetails().GetProductInfo(out ProductInformation info);

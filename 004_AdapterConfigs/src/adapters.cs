@@ -78,7 +78,7 @@ namespace HPUIODataProvider.Services
             adapterTypes = null;
             try
             {
-
+                adapterTypes = GetAdapterTypeLEDM();
                 if (adapterTypes == null || adapterTypes?.Count == 0)
                 {
                     if (HPDevice.Type != HPDevice.DeviceType.LEDM)
@@ -418,7 +418,7 @@ namespace HPUIODataProvider.Services
             ipVersionSupport = null;
             try
             {
-
+                ipVersionSupport = GetIPVersionSupportLEDM();
                 if (ipVersionSupport == null || ipVersionSupport?.Count == 0)
                 {
                     if (HPDevice.Type != HPDevice.DeviceType.LEDM)
@@ -447,6 +447,7 @@ namespace HPUIODataProvider.Services
             ipV6LinkLocalAddress = null;
             try
             {
+                ipV6LinkLocalAddress = GetIpV6LinkLocalAddressLEDM();
                 if (ipV6LinkLocalAddress == null || ipV6LinkLocalAddress?.Count == 0)
                 {
                     if (HPDevice.Type != HPDevice.DeviceType.LEDM)
@@ -654,15 +655,15 @@ namespace HPUIODataProvider.Services
                                                     {
                                                         if (ipv6Addresses["dd:IPv6Address"] != null)
                                                         {
-                                                            results.Add("IPv6Address", ipv6Addresses["dd:IPv6Address"].InnerText);
+                                                            results.TryAdd("IPv6Address", ipv6Addresses["dd:IPv6Address"].InnerText);
                                                         }
                                                         if (ipv6Addresses["dd:IPAddressPrefixLength"] != null)
                                                         {
-                                                            results.Add("IPAddressPrefixLength", ipv6Addresses["dd:IPAddressPrefixLength"].InnerText);
+                                                            results.TryAdd("IPAddressPrefixLength", ipv6Addresses["dd:IPAddressPrefixLength"].InnerText);
                                                         }
                                                         if (ipv6Addresses["dd:IPConfigMethod"] != null)
                                                         {
-                                                            results.Add("IPConfigMethod", ipv6Addresses["dd:IPConfigMethod"].InnerText);
+                                                            results.TryAdd("IPConfigMethod", ipv6Addresses["dd:IPConfigMethod"].InnerText);
                                                         }
                                                     }
                                                 }
@@ -1123,7 +1124,7 @@ namespace HPUIODataProvider.Services
 
         private String FindIpV6LinkLocalAddress(String responseString)
         {
-            if (!string.IsNullOrEmpty(responseString))
+            if (!string.IsNullOrEmpty(responseString) && !responseString.StartsWith("ERROR:"))
             {
                 XmlDocument xmlDocument = new XmlDocument();
 
@@ -1240,11 +1241,11 @@ namespace HPUIODataProvider.Services
                         {
                             if (vsaCodes["dd:Severity"] != null)
                             {
-                                results.Add("Severity", vsaCodes["dd:Severity"].InnerText);
+                                results.TryAdd("Severity", vsaCodes["dd:Severity"].InnerText);
                             }
                             if (vsaCodes["wifi:RuleNumber"] != null)
                             {
-                                results.Add("RuleNumber", vsaCodes["wifi:RuleNumber"].InnerText);
+                                results.TryAdd("RuleNumber", vsaCodes["wifi:RuleNumber"].InnerText);
                             }
                         }
                         results = results?.Count == 0 ? null : results;

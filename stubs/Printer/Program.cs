@@ -1,9 +1,10 @@
 // Stand-in for a printer on the network or on USB. It serves the files of a data folder as the printer's
-// resources: GET /cdm/<path> answers data/cdm/<path>.json (CDM, JSON, sent chunked); GET /DevMgmt/<path> and
-// /IoMgmt/<path> answer data/DevMgmt|IoMgmt/<path>, with ".xml" added when the path has no extension (LEDM,
-// XML, sent with Content-Length); anything else is 404. POST /cdm/oauth2/v1/token answers an access token for
-// the user and password in data/credentials.json, 401 for others; the paths listed under "bearer_resources" in
-// credentials.json (none in the sample) answer 401 to a request without "Authorization: Bearer <access_token>".
+// resources: GET /cdm/<path> answers data/cdm/<path>.json (CDM, JSON, sent chunked); GET /DevMgmt/<path>,
+// /IoMgmt/<path>, /Utilities/<path> and /FirmwareUpdate/<path> answer the file of that path under data, with
+// ".xml" added when the path has no extension (LEDM, XML, sent with Content-Length); anything else is 404.
+// POST /cdm/oauth2/v1/token answers an access token for the user and password in data/credentials.json, 401 for
+// others; the paths listed under "bearer_resources" in credentials.json (none in the sample) answer 401 to a
+// request without "Authorization: Bearer <access_token>".
 // It listens on 127.0.0.1 over HTTPS with the self-signed certificate cert.pem/key.pem (for 127.0.0.1) and the
 // same over plain HTTP on a second port, the one the USB stand-in writes its requests to.
 // Run: dotnet run --project stubs/Printer -- [--data <folder>] [--https-port <port>] [--http-port <port>]
@@ -81,7 +82,7 @@ namespace Stubs.Printer
             {
                 file += ".json";
             }
-            else if (!path.StartsWith("/DevMgmt/") && !path.StartsWith("/IoMgmt/"))
+            else if (!path.StartsWith("/DevMgmt/") && !path.StartsWith("/IoMgmt/") && !path.StartsWith("/Utilities/") && !path.StartsWith("/FirmwareUpdate/"))
             {
                 file = null;
             }

@@ -193,8 +193,8 @@ namespace HPUIODataProvider.RestUSBCommunication
                 args = new ConnectionEventArgs(false);
                 _readExceptionMsg = string.Format(CultureInfo.InvariantCulture,
                                                   "Read exception occurred: {0}\r\n{1}",
-                                                  ex.ExceptionInside.Message,
-                                                  ex.ExceptionInside.StackTrace);
+                                                  (ex.ExceptionInside ?? ex).Message,
+                                                  (ex.ExceptionInside ?? ex).StackTrace);
                 returnValue = HttpProxyReturnValue.ReadException;
 
                 _responseData = ex.DataRead;
@@ -727,7 +727,10 @@ namespace HPUIODataProvider.RestUSBCommunication
                         {
                             while (length < _contentLengthValue)
                             {
-                                length += _streams.Read(temp, length, (_contentLengthValue - length));
+                                int read = _streams.Read(temp, length, (_contentLengthValue - length));
+                                if (read == 0)
+                                    throw new EndOfStreamException();
+                                length += read;
                             }
                         }
                     }
@@ -773,7 +776,10 @@ namespace HPUIODataProvider.RestUSBCommunication
                     // Read the complete chunk
                     while (length < chunkSize)
                     {
-                        length += _streams.Read(currentChunk, length, (chunkSize - length));
+                        int read = _streams.Read(currentChunk, length, (chunkSize - length));
+                        if (read == 0)
+                            throw new EndOfStreamException();
+                        length += read;
                     }
 
                     resultChunk = new Byte[resultChunkSize + length];
@@ -816,6 +822,8 @@ namespace HPUIODataProvider.RestUSBCommunication
                 try
                 {
                     b = _streams.ReadByte();
+                    if (b == -1)
+                        throw new EndOfStreamException();
                     chunckHeader[iIndex] = (char)b;
                 }
                 catch (Exception e)

@@ -35,6 +35,7 @@ namespace HPUIODataProvider.Services
 
             try
             {
+                firmwareUpdateConfig = GetFirmwareUpdateConfigLEDM();
                 if (firmwareUpdateConfig == null || firmwareUpdateConfig?.Count == 0)
                 {
                     if (HPDevice.Type != HPDevice.DeviceType.LEDM)

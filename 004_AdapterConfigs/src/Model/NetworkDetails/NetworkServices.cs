@@ -35,6 +35,7 @@ namespace HPUIODataProvider.Services
 
             try
             {
+                connectionStatus = GetInternetConnectionStatusLEDM();
                 if (connectionStatus == null || connectionStatus?.Count == 0)
                 {
                     if (HPDevice.Type != HPDevice.DeviceType.LEDM)

@@ -83,35 +83,35 @@ namespace HPUIODataProvider
                 try
                 {
 
-                    logger.Info("Requesting servicesDiscovery");
+                    logger.Info("Requesting LEDM for discovery tree ");
 
-                    var responseStr = httpUtil.UsbHttpGetAsync(pid, SERVICES_DISCOVERY).Result;
+                    var responseStr = httpUtil.UsbHttpGetAsync(pid, DISCOVERY_TREE).Result;
 
                     if (HPDevice.IsUsbHttpGetSuccess)
                     {
-                        logger.Info("Device Type: CDM ");
-                        HPDevice.Type = HPDevice.DeviceType.CDM;
-                        return HPDevice.DeviceType.CDM;
+                        if (responseStr.Contains(SERVICES_DISCOVERY))
+                        {
+                            logger.Info("Device Type: Partial CDM ");
+                            HPDevice.Type = HPDevice.DeviceType.PartialCDM;
+                            return HPDevice.DeviceType.PartialCDM;
+                        }
+                        else
+                        {
+                            logger.Info("/cdm/servicesDiscovery is not present in DiscoveryTree.xml. Then device supports LEDM only.");
+                            logger.Info("Device Type: LEDM ");
+                            HPDevice.Type = HPDevice.DeviceType.LEDM;
+                            return HPDevice.DeviceType.LEDM;
+                        }
                     }
                     else
                     {
-                        logger.Info("Requesting LEDM for discovery tree ");
-                        var responseStr1 = httpUtil.UsbHttpGetAsync(pid, DISCOVERY_TREE).Result;
+                        logger.Info("Requesting servicesDiscovery");
+                        var responseStr1 = httpUtil.UsbHttpGetAsync(pid, SERVICES_DISCOVERY).Result;
                         if (HPDevice.IsUsbHttpGetSuccess)
                         {
-                            if (responseStr1.Contains(SERVICES_DISCOVERY))
-                            {
-                                logger.Info("Device Type: Partial CDM ");
-                                HPDevice.Type = HPDevice.DeviceType.PartialCDM;
-                                return HPDevice.DeviceType.PartialCDM;
-                            }
-                            else
-                            {
-                                logger.Info("/cdm/servicesDiscovery is not present in DiscoveryTree.xml. Then device supports LEDM only.");
-                                logger.Info("Device Type: LEDM ");
-                                HPDevice.Type = HPDevice.DeviceType.LEDM;
-                                return HPDevice.DeviceType.LEDM;
-                            }
+                            logger.Info("Device Type: CDM ");
+                            HPDevice.Type = HPDevice.DeviceType.CDM;
+                            return HPDevice.DeviceType.CDM;
                         }
                     }
 

@@ -168,6 +168,7 @@ namespace HPUIODataProvider.Services
 
             try
             {
+                activeWiFiDetails = GetActiveWiFiDetailsLEDM();
                 if (activeWiFiDetails == null || activeWiFiDetails?.Count == 0)
                 {
                     if (HPDevice.Type != HPDevice.DeviceType.LEDM)

@@ -447,10 +447,9 @@ namespace HPUIODataProvider
                 if (!string.IsNullOrWhiteSpace(mediaType))
                 {
                     httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue(mediaType));
-                    // Possible workaround for unable to validate the remote certificate authority issue
-                    // Trust(Bypass) all certificates
+                    // Trust only certificates that validate
                     ServicePointManager.ServerCertificateValidationCallback +=
-                        (sender, certificate, chain, sslPolicyErrors) => { return true; };
+                        (sender, certificate, chain, sslPolicyErrors) => { return sslPolicyErrors == System.Net.Security.SslPolicyErrors.None; };
                 }
 
                 logger.Info("Created HttpClient.");
@@ -1120,10 +1119,9 @@ namespace HPUIODataProvider
 
                 if (TryHttps(requestUri))
                 {
-                    // Possible workaround for unable to validate the remote certificate authority issue
-                    // Trust(Bypass) all certificates
+                    // Trust only certificates that validate
                     ServicePointManager.ServerCertificateValidationCallback =
-                        (sender, certificate, chain, sslPolicyErrors) => { return true; };
+                        (sender, certificate, chain, sslPolicyErrors) => { return sslPolicyErrors == System.Net.Security.SslPolicyErrors.None; };
                     ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
                 }
 
@@ -1200,10 +1198,9 @@ namespace HPUIODataProvider
             HttpClient httpClient = new HttpClient();
             HttpBaseProtocolFilter plugin = new HttpBaseProtocolFilter();
 
-            // Possible workaround for unable to validate the remote certificate authority issue
-            // Trust(Bypass) all certificates
+            // Trust only certificates that validate
             ServicePointManager.ServerCertificateValidationCallback =
-                (sender, certificate, chain, sslPolicyErrors) => { return true; };
+                (sender, certificate, chain, sslPolicyErrors) => { return sslPolicyErrors == System.Net.Security.SslPolicyErrors.None; };
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
             httpClient = new HttpClient();
             HttpResponseMessage response = new HttpResponseMessage();

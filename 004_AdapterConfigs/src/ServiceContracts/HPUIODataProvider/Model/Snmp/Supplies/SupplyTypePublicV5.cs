@@ -84,7 +84,7 @@ namespace HPUIODataProvider.Model.Supplies.SuppliesPublic
         VeryLowWarning = 25,
 
         [System.Runtime.Serialization.EnumMember(Value = "none")]
-        None = 25,
+        None = 26,
     }
 
     [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "10.1.26.0 (Newtonsoft.Json v9.0.0.0)")]
