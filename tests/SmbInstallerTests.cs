@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 using Caliburn.Micro;
 using Hp.PrintScanDoctor;
@@ -56,6 +57,15 @@ namespace Tests
             _installer = new InstallDriverSoftware(_data, _downloads, new ConfigManager(), aggregator);
         }
 
+        // The install's progress task has stopped: after the message in flight, no more come.
+        private void AssertProgressStops(int periodMilliseconds)
+        {
+            Thread.Sleep(periodMilliseconds + 300);
+            int count = _progress.Values.Count;
+            Thread.Sleep(periodMilliseconds + 300);
+            Assert.Equal(count, _progress.Values.Count);
+        }
+
         [Fact]
         public async Task S1_NetworkPrinter_InstallsQueueForFormattedUuid_OrGivesFailureText()
         {
@@ -74,6 +84,7 @@ namespace Tests
             _data.SelectedPrinter.Uuid = "zzzzzzzz-zzzz-zzzz-zzzz-zzzzzzzzzzzz";
             Assert.False(await _installer.InstallPrintDriverSoftware());
             Assert.Equal("[FailedInvalidUUID]", _data.DriverFailureResponse);
+            AssertProgressStops(1000);
 
             _data.SelectedPrinter.Uuid = "1234";
             await Assert.ThrowsAsync<ArgumentException>(() => _installer.InstallPrintDriverSoftware());
@@ -148,6 +159,17 @@ namespace Tests
             _installer.DownloadUSS();
             Assert.False(_installer.InstallScanDriverSoftware()); // installer missing
             Assert.False(_installer.RetryUSSDeviceInstallationFailure()); // DeviceSetup.exe not installed
+
+            // A setup program that exits without starting the scan installer.
+            string setup = Path.Combine("Downloads", "ScanSetup.exe");
+            Directory.CreateDirectory("Downloads");
+            File.WriteAllText(setup, "#!/bin/sh\nexit 0\n");
+            File.SetUnixFileMode(setup, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
+            Task<bool> scan = Task.Run(() => _installer.InstallScanDriverSoftware());
+            Assert.True(scan.Wait(TimeSpan.FromSeconds(20)));
+            Assert.False(scan.Result);
+            AssertProgressStops(2000);
+            File.Delete(setup);
         }
     }
 }

@@ -112,64 +112,72 @@ namespace IXVEVO.SMBInstaller
             });
 
 
-            if (_appInstanceData.SelectedPrinter.IsUsbPrinter)
+            try
             {
-                _log.Debug("This is a USB printer and desktop needs to hook up with InstallPrinterConnection API");
-                PsdrResult result = PsdrResult.Failed;
-
-                await Task.Run(() =>
+                if (_appInstanceData.SelectedPrinter.IsUsbPrinter)
                 {
-                    result = printScan.DownloadAndStageDriver(_appInstanceData.SelectedPrinter.ProductNumber);
-                });
-                IsPrintQueueAlreadyInstalled();
-                if (result.Equals(PsdrResult.Success))
-                {
-                    _log.Debug("Driver installation is successful. Response is " + result.ToString());
-                    installCompleted = true;
-                    var progressmessage = new DownloadUSSMessage();
-                    progressmessage.ProgressPercentage = 100;
-                    _eventAggregator.PublishOnUIThread(progressmessage);
+                    _log.Debug("This is a USB printer and desktop needs to hook up with InstallPrinterConnection API");
+                    PsdrResult result = PsdrResult.Failed;
 
-                    return true;
+                    await Task.Run(() =>
+                    {
+                        result = printScan.DownloadAndStageDriver(_appInstanceData.SelectedPrinter.ProductNumber);
+                    });
+                    IsPrintQueueAlreadyInstalled();
+                    if (result.Equals(PsdrResult.Success))
+                    {
+                        _log.Debug("Driver installation is successful. Response is " + result.ToString());
+                        installCompleted = true;
+                        var progressmessage = new DownloadUSSMessage();
+                        progressmessage.ProgressPercentage = 100;
+                        _eventAggregator.PublishOnUIThread(progressmessage);
+
+                        return true;
+                    }
+                    _appInstanceData.DriverFailureResponse = GetPsdrResultMessage(result);
+                    _log.Debug("Driver installation is failed.Response is " + result.ToString());
+                    return false;
+
                 }
-                _appInstanceData.DriverFailureResponse = GetPsdrResultMessage(result);
-                _log.Debug("Driver installation is failed.Response is " + result.ToString());
-                return false;
+                else
+                {
+                    _log.Debug("This is not a USB printer and in the network");
+                    PsdrInstallPrinterResponse response = null;
 
+
+                    await Task.Run(() =>
+                    {
+                        response = printScan.InstallPrinterDevice(installreq);
+                    });
+                    _appInstanceData.InstalledPrintQueueName = response.PrintQueueName;
+                    _log.Debug("The Installed Print Queue name is " + response.PrintQueueName);
+                    _log.Debug("Response is " + response.Result.ToString());
+                    bool isqueueAlreadyInstalled = false;
+                    if (response.Result.Equals(PsdrResult.FailedToCreatePrintQueue))
+                    {
+                        isqueueAlreadyInstalled = IsPrintQueueAlreadyInstalled();
+
+                    }
+
+                    if (response.Result.Equals(PsdrResult.Success) || response.Result.Equals(PsdrResult.PrinterDriverUpdateNotRequired)||(isqueueAlreadyInstalled==true))
+                    {
+                        _log.Debug("Driver installation is successful. Response is " + response.Result.ToString());
+                        installCompleted = true;
+                        var progressmessage = new DownloadUSSMessage();
+                        progressmessage.ProgressPercentage = 100;
+                        _eventAggregator.PublishOnUIThread(progressmessage);
+
+                        return true;
+                    }
+                    _appInstanceData.DriverFailureResponse = GetPsdrResultMessage(response.Result);
+                    _log.Debug("Driver installation is failed.Response is " + response.Result.ToString());
+                    return false;
+                }
             }
-            else
+            finally
             {
-                _log.Debug("This is not a USB printer and in the network");
-                PsdrInstallPrinterResponse response = null;
-
-
-                await Task.Run(() =>
-                {
-                    response = printScan.InstallPrinterDevice(installreq);
-                });
-                _appInstanceData.InstalledPrintQueueName = response.PrintQueueName;
-                _log.Debug("The Installed Print Queue name is " + response.PrintQueueName);
-                _log.Debug("Response is " + response.Result.ToString());
-                bool isqueueAlreadyInstalled = false;
-                if (response.Result.Equals(PsdrResult.FailedToCreatePrintQueue))
-                {
-                    isqueueAlreadyInstalled = IsPrintQueueAlreadyInstalled();
-
-                }
-
-                if (response.Result.Equals(PsdrResult.Success) || response.Result.Equals(PsdrResult.PrinterDriverUpdateNotRequired)||(isqueueAlreadyInstalled==true))
-                {
-                    _log.Debug("Driver installation is successful. Response is " + response.Result.ToString());
-                    installCompleted = true;
-                    var progressmessage = new DownloadUSSMessage();
-                    progressmessage.ProgressPercentage = 100;
-                    _eventAggregator.PublishOnUIThread(progressmessage);
-
-                    return true;
-                }
-                _appInstanceData.DriverFailureResponse = GetPsdrResultMessage(response.Result);
-                _log.Debug("Driver installation is failed.Response is " + response.Result.ToString());
-                return false;
+                // The install has ended, successful or not: the progress task stops
+                installCompleted = true;
             }
         }
 
@@ -658,9 +666,11 @@ namespace IXVEVO.SMBInstaller
                                 Thread.Sleep(2000);
                             }
                         });
-                        // Wait until the second process starts
-                        while (secondProcess == null)
+                        // Wait until the second process starts, or the first one has exited without starting it
+                        bool firstProcessExited = false;
+                        while (secondProcess == null && !firstProcessExited)
                         {
+                            firstProcessExited = process.HasExited;
                             Thread.Sleep(500);
                             Process[] allProcesses = Process.GetProcesses();
                             secondProcess = allProcesses.FirstOrDefault(p => p.ProcessName.Contains("IXVEVO-DQEX5"));
@@ -696,6 +706,7 @@ namespace IXVEVO.SMBInstaller
                         else
                         {
                             _log.Debug("Second EXE not found.");
+                            secondProcessExited = true;
                             return -1;
                         }
                     }
@@ -805,9 +816,11 @@ namespace IXVEVO.SMBInstaller
                             }
                         });
 
-                        // Wait until the second process starts
-                        while (secondProcess == null)
+                        // Wait until the second process starts, or the first one has exited without starting it
+                        bool firstProcessExited = false;
+                        while (secondProcess == null && !firstProcessExited)
                         {
+                            firstProcessExited = process.HasExited;
                             Thread.Sleep(500); // Poll every 500ms
                             Process[] allProcesses = Process.GetProcesses();
                             secondProcess = allProcesses.FirstOrDefault(p => p.ProcessName.Contains("IXVEVO-UFDInstall"));
@@ -840,6 +853,7 @@ namespace IXVEVO.SMBInstaller
                         else
                         {
                             _log.Debug("Second EXE not found (fax installation).");
+                            secondProcessExited = true;
                             return -1;
                         }
                     }
