@@ -248,6 +248,10 @@ namespace Tests
             Assert.Equal(cdm, await dc.FilterPrinterTreeAsync("/cdm/system/v1/identity", "GET", "{\"serialNumber\":\"CN123\"}", "application/json",
                 "HP Printer", "P1", null, "1.0", null, null));
             Assert.Null(await dc.FilterPrinterTreeAsync("", "GET", "{}", "application/json", null, null, null, null, null, null));
+
+            // Two trees the valve refuses: one error entry beside the tree it passes.
+            var refused = new Dictionary<string, string> { { "/cdm/a", "{}" }, { "/cdm/b", "<b/>" }, { "/cdm/c", "<c/>" } };
+            Assert.Equal(new[] { "/cdm/a", "ErrorDataValve" }, (await dc.FilterCDMTrees(refused, "device-1")).Keys);
         }
 
         [Fact]
@@ -273,10 +277,17 @@ namespace Tests
             var filtered = new EventNotification { SubscriptionId = "sub-1", Events = new List<Event> { new Event { EventCategory = "simpleUi", SequenceNumber = 2, Filter = new { treeGun = "t" } } } };
 
             Assert.False(await dc.PublishPrebuiltCdmNotifications(null, new List<EventNotification> { unfiltered }));
-            Assert.True(await dc.PublishPrebuiltCdmNotifications(null, new List<EventNotification> { filtered }));
+            Assert.True(await dc.PublishPrebuiltCdmNotifications(null, new List<EventNotification> { filtered, unfiltered }));
 
             Assert.Equal("ev_sub-1_1", received.Single()["trackingIdentifier"]);
             Assert.Contains("\"SubscriptionId\":\"sub-1\"", ((IEnumerable<string>)received.Single()["notifications"]).Single());
+
+            // Without a logger.
+            var quiet = new DataCollection();
+            quiet.Initialize(AppId, "ingress-id", "valve-id", "desktop", "app", null, "EasyStart", null);
+            List<EventData> quietReceived = Received(quiet);
+            Assert.True(await quiet.PublishPrebuiltCdmNotifications(null, new List<EventNotification> { filtered }));
+            Assert.Single(quietReceived);
         }
 
         [Fact]

@@ -85,13 +85,17 @@ namespace HP.Jarvis.Http
         HttpContent Content { get; }
     }
 
-    // A response standing for a failed call: not a success, no content.
+    // A call's HTTP response, or one standing for a failed call: not a success, no content.
     public class HPHttpResponseMessageFacade : IHttpResponseMessage
     {
+        private readonly HttpResponseMessage _response;
+
         public HPHttpResponseMessageFacade(Exception error) { }
 
-        public bool IsSuccessStatusCode { get { return false; } }
-        public HttpContent Content { get { return null; } }
+        public HPHttpResponseMessageFacade(HttpResponseMessage response) { _response = response; }
+
+        public bool IsSuccessStatusCode { get { return _response?.IsSuccessStatusCode ?? false; } }
+        public HttpContent Content { get { return _response?.Content; } }
     }
 }
 

@@ -1,11 +1,14 @@
 // Stand-in for the HP Jarvis SDK's data collection service and its data valve (HP.Jarvis.DataCollection), a cloud service.
-// Plain: the valve passes each tree through as a success; registering a printer stores it, and fetching filters answers
-// a registered printer with its stored registration as JSON and an unregistered one with a failure.
+// Plain: the valve passes each tree through as a success, but refuses a CDM tree that is not JSON; registering a printer
+// stores it, and fetching filters answers a registered printer with an HTTP response holding its stored registration as
+// JSON and an unregistered one with a failure.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net.Http;
 using System.Text.Json;
 using System.Threading.Tasks;
+using HP.Jarvis.Http;
 using FilteredObject = HP.Jarvis.DataCollection.platforms.shared.DataCollectionService.DataValve.FilteredObject;
 
 namespace HP.Jarvis.DataCollection
@@ -120,6 +123,8 @@ namespace HP.Jarvis.DataCollection
 
         public class ValveFilterError : Exception
         {
+            public ValveFilterError(string errorType, string reason) : base(reason) { ErrorType = errorType; Reason = reason; }
+
             public string ErrorType { get; }
             public string Reason { get; }
             public string ToJson() { return JsonSerializer.Serialize(new { ErrorType, Reason }); }
@@ -194,7 +199,8 @@ namespace HP.Jarvis.DataCollection
 
         public Task FilterCDMTrees(CDMObject[] trees, ValveControllerMetaData metadata, Action<ControlledData.ResultType<CDMObject>[]> callback)
         {
-            callback(trees.Select(t => new ControlledData.ResultType<CDMObject>.Success(t)).ToArray());
+            callback(trees.Select(t => IsJson(t.Tree) ? new ControlledData.ResultType<CDMObject>.Success(t)
+                : (ControlledData.ResultType<CDMObject>)new ControlledData.ResultType<CDMObject>.Failure(new ValveFilterError("invalidTree", "not JSON: " + t.TreeGun))).ToArray());
             return Task.CompletedTask;
         }
 
@@ -215,6 +221,19 @@ namespace HP.Jarvis.DataCollection
         {
         }
 
+        private static bool IsJson(string tree)
+        {
+            try
+            {
+                JsonDocument.Parse(tree ?? string.Empty).Dispose();
+                return true;
+            }
+            catch (JsonException)
+            {
+                return false;
+            }
+        }
+
         public async Task RegisterPrinter(Printer printer, Func<ControlledData.ResultType<object>, Task> callback)
         {
             lock (_printers) { _printers[printer.Uuid ?? string.Empty] = printer; }
@@ -226,7 +245,7 @@ namespace HP.Jarvis.DataCollection
             Printer printer;
             lock (_printers) { _printers.TryGetValue(uuid ?? string.Empty, out printer); }
             await callback(printer != null
-                ? new ControlledData.ResultType<object>.Success(JsonSerializer.Serialize(printer))
+                ? new ControlledData.ResultType<object>.Success(new HPHttpResponseMessageFacade(new HttpResponseMessage { Content = new StringContent(JsonSerializer.Serialize(printer)) }))
                 : new ControlledData.ResultType<object>.Failure(new KeyNotFoundException("printer not registered: " + uuid)));
         }
     }

@@ -931,7 +931,7 @@ namespace CDMTelemetry
                          if (success.GetType() == typeof(DataCollectionService.ControlledData.ResultType<object>.Success))
                          {
                              var success2 = ((DataCollectionService.ControlledData.ResultType<object>.Success)success).GetSuccessValue();
-                             if(success2.GetType()== typeof(IHttpResponseMessage))
+                             if(success2 is IHttpResponseMessage)
                              {
                                  resp = (IHttpResponseMessage)success2;
                              }
@@ -941,7 +941,7 @@ namespace CDMTelemetry
                                  _logHelper?.LogInfo(LogLevel.verbose, () => $"GetPrinterFilters jsonData:{success2}");
                              }
                          }
-                         else if (success.GetType() == typeof(IHttpResponseMessage))
+                         else if (success is IHttpResponseMessage)
                          {
                              
                              resp = (IHttpResponseMessage) success;
@@ -1078,6 +1078,7 @@ namespace CDMTelemetry
             {
                 index += 1;
                 EventNotification[] arrEvent = new EventNotification[] { eventNotification };
+                bool filterFound = eventNotification.Events.Any(prebuiltEvent => prebuiltEvent.Filter != null);
 
 
                 _logHelper?.LogError(() =>
@@ -1106,8 +1107,9 @@ namespace CDMTelemetry
                 });
 
 
-                if (succeeded)
+                if (filterFound)
                 {
+                    succeeded = true;
                     string trackingIdentifier = $"ev_{eventNotification.SubscriptionId}_{index}";
 
                     EventData eventData = new EventData();
@@ -1226,7 +1228,7 @@ namespace CDMTelemetry
                         _logHelper?.LogException("some other error ", err);
                         return new KeyValuePair<string, string>("ErrorDataValve", err.ToString());
                     }
-                }).Where(r => r.Value != null).ToDictionary(kv => kv.Key, kv => kv.Value);
+                }).Where(r => r.Value != null).GroupBy(kv => kv.Key).ToDictionary(g => g.Key, g => g.First().Value);
         }
         #endregion
 
