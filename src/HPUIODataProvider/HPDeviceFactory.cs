@@ -22,7 +22,6 @@ namespace HPUIODataProvider
 
         public HPDevice.DeviceType GetDeviceType(string ip)
         {
-            UIOResponse response = new UIOResponse();
             HPDevice.IP = ip;
             HPDevice.IsUsbPrinter = false;
             try
@@ -54,7 +53,7 @@ namespace HPUIODataProvider
                     logger.Info("Requesting servicesDiscovery");
                     HPDevice.NetResponseCode = System.Net.HttpStatusCode.Continue;
 
-                    string responseStr1 = httpUtil.ReadCdmServiceData(ip, SERVICES_DISCOVERY);
+                    httpUtil.ReadCdmServiceData(ip, SERVICES_DISCOVERY);
 
 					if (HPDevice.NetResponseCode == System.Net.HttpStatusCode.OK)
                     {
@@ -74,7 +73,6 @@ namespace HPUIODataProvider
 
         public HPDevice.DeviceType GetDeviceType(string pid, HPDevice.SelectedPrinterConnectivity printerConnectivity)
         {
-            UIOResponse response = new UIOResponse();
             if (printerConnectivity == HPDevice.SelectedPrinterConnectivity.Usb)
             {
                 HPDevice.PrinterConnectivity = HPDevice.SelectedPrinterConnectivity.Usb;
@@ -106,7 +104,7 @@ namespace HPUIODataProvider
                     else
                     {
                         logger.Info("Requesting servicesDiscovery");
-                        var responseStr1 = httpUtil.UsbHttpGetAsync(pid, SERVICES_DISCOVERY).Result;
+                        httpUtil.UsbHttpGetAsync(pid, SERVICES_DISCOVERY).Wait();
                         if (HPDevice.IsUsbHttpGetSuccess)
                         {
                             logger.Info("Device Type: CDM ");

@@ -15,7 +15,6 @@ namespace HPUIODataProvider
     using System.Threading.Tasks;
     using Windows.Devices.Usb;
     using Windows.Storage.Streams;
-    using Windows.Web.Http.Filters;
     using Hp.Bridge.Logging;
 
     /// <summary>
@@ -144,7 +143,7 @@ namespace HPUIODataProvider
                     headers = this.ReadHttpResponseHeaders(usbDevice);
                     if (headers != null)
                     {
-                        HPDevice.UsbHttpResponseCode = headers[0].ToString().Remove(0, 9).Substring(0, 3);
+                        HPDevice.UsbHttpResponseCode = headers[0].Remove(0, 9).Substring(0, 3);
                         HttpRequestResponse.ResponseCode = HPDevice.UsbHttpResponseCode;                        
                         HttpRequestResponse.SetUsbHttpResponseStatus(HPDevice.UsbHttpResponseCode);
                         this.AnalyzeHttpResponseHeaders(headers);
@@ -184,8 +183,8 @@ namespace HPUIODataProvider
         {
             logger.Info("EmptyDevicePreviousResponse start");
             int bufferSize = 4096;
-            bool isLastCharInHeader = false;
-            UsbBulkInPipe inUsbPipe = device.DefaultInterface.BulkInPipes[0] as UsbBulkInPipe;
+            bool isPipeDrained = false;
+            UsbBulkInPipe inUsbPipe = device.DefaultInterface.BulkInPipes[0];
             inUsbPipe.ReadOptions = UsbReadOptions.AutoClearStall;
             inUsbPipe.FlushBuffer();
             this.usbPipeInputStream = inUsbPipe.InputStream.AsStreamForRead();
@@ -194,19 +193,19 @@ namespace HPUIODataProvider
                 throw new Exception("ReadHttpResponseHeaders(): USB pipe input stream is null.");
             }
             byte[] byteBuffer = new byte[bufferSize];
-            while (!isLastCharInHeader)
+            while (!isPipeDrained)
             {
                 try
                 {
                     if (this.usbPipeInputStream.Read(byteBuffer, 0, bufferSize) == 0)
                     {
-                        isLastCharInHeader = true;
+                        isPipeDrained = true;
                     }
                 }
-                catch (Exception exception1)
+                catch (Exception exception)
                 {
-                    logger.Error("Exception occured, header reading : error : " + exception1.Message);
-                    throw exception1;
+                    logger.Error("Exception occured, header reading : error : " + exception.Message);
+                    throw exception;
                 }
             }
 
@@ -231,7 +230,7 @@ namespace HPUIODataProvider
             try
             {
                 usbDevice = UsbDeviceProvider.GetWinUsbDevice(pid);
-                if ((null != usbDevice) && (null != usbDevice))
+                if (null != usbDevice)
                 {
                     this.EmptyDevicePreviousResponse(usbDevice);
                     this.rawResponse = new StringBuilder();
@@ -260,7 +259,7 @@ namespace HPUIODataProvider
                         headers = this.ReadHttpResponseHeaders(usbDevice);
                         if (headers != null)
                         {
-                            HPDevice.UsbHttpResponseCode = headers[0].ToString().Remove(0, 9).Substring(0, 3);
+                            HPDevice.UsbHttpResponseCode = headers[0].Remove(0, 9).Substring(0, 3);
                             responseString = HPDevice.UsbHttpResponseCode;
                             HttpRequestResponse.ResponseCode = HPDevice.UsbHttpResponseCode;
                             HttpRequestResponse.SetUsbHttpResponseStatus(HPDevice.UsbHttpResponseCode);
@@ -327,7 +326,7 @@ namespace HPUIODataProvider
                         headers = this.ReadHttpResponseHeaders(usbDevice);
                         if (headers != null)
                         {
-                            HPDevice.UsbHttpResponseCode = headers[0].ToString().Remove(0, 9).Substring(0, 3);
+                            HPDevice.UsbHttpResponseCode = headers[0].Remove(0, 9).Substring(0, 3);
                             HttpRequestResponse.ResponseCode = HPDevice.UsbHttpResponseCode;
                             HttpRequestResponse.SetUsbHttpResponseStatus(HPDevice.UsbHttpResponseCode);
                             this.AnalyzeHttpResponseHeaders(headers);
@@ -405,7 +404,7 @@ namespace HPUIODataProvider
                         headers = this.ReadHttpResponseHeaders(usbDevice);
                         if (headers != null)
                         {
-                            HPDevice.UsbHttpResponseCode = headers[0].ToString().Remove(0, 9).Substring(0, 3);
+                            HPDevice.UsbHttpResponseCode = headers[0].Remove(0, 9).Substring(0, 3);
                             responseString = HPDevice.UsbHttpResponseCode;
                             HttpRequestResponse.ResponseCode = HPDevice.UsbHttpResponseCode;
                             HttpRequestResponse.SetUsbHttpResponseStatus(HPDevice.UsbHttpResponseCode);
@@ -602,9 +601,9 @@ namespace HPUIODataProvider
         /// <param name="headerChars">header</param>
         /// <param name="dataLength">length of header</param>
         /// <returns>position</returns>
-        private int IsHeader(char[] headerChars, int dataLength)
+        private int FindHeaderEnd(char[] headerChars, int dataLength)
         {
-            bool detectHeaderStatus = false;
+            bool headerEndFound = false;
             logger.Info("isHeader start");
             int i;
             for (i = 0; i < dataLength - 3; i++)
@@ -616,13 +615,13 @@ namespace HPUIODataProvider
                 {
                     /* Found all 4 chars that constitute the end of the header */
                     i = i + 4;
-                    detectHeaderStatus = true;
+                    headerEndFound = true;
                     break;
                 }
             }
 
             logger.Info("isHeader end");
-            if (detectHeaderStatus)
+            if (headerEndFound)
             {
                 return i;
             }
@@ -642,7 +641,7 @@ namespace HPUIODataProvider
             char[] headerBuffer = new char[bufferSize];
             int headerBufferAvailableLocation = 0;
             bool isLastCharInHeader = false;
-            UsbBulkInPipe inUsbPipe = device.DefaultInterface.BulkInPipes[0] as UsbBulkInPipe;
+            UsbBulkInPipe inUsbPipe = device.DefaultInterface.BulkInPipes[0];
             inUsbPipe.ReadOptions = UsbReadOptions.AutoClearStall;
             inUsbPipe.FlushBuffer();
             this.usbPipeInputStream = inUsbPipe.InputStream.AsStreamForRead();
@@ -658,10 +657,10 @@ namespace HPUIODataProvider
                 {
                     this.usbPipeInputStream.Read(byteBuffer, 0, 1);
                 }
-                catch (Exception exception1)
+                catch (Exception exception)
                 {
-                    logger.Error("Exception occured, header reading : error : " + exception1.Message);
-                    throw exception1;
+                    logger.Error("Exception occured, header reading : error : " + exception.Message);
+                    throw exception;
                 }
 
                 if (headerBufferAvailableLocation == bufferSize - 1)
@@ -678,11 +677,11 @@ namespace HPUIODataProvider
                 headerBufferAvailableLocation++;
                 if (headerBufferAvailableLocation >= 4)
                 {
-                    int count = this.IsHeader(headerBuffer, headerBufferAvailableLocation);
-                    if (count > 0)
+                    int headerLength = this.FindHeaderEnd(headerBuffer, headerBufferAvailableLocation);
+                    if (headerLength > 0)
                     {
                         isLastCharInHeader = true;
-                        headerBufferAvailableLocation = count;
+                        headerBufferAvailableLocation = headerLength;
                     }
                     else
                     {
@@ -789,17 +788,17 @@ namespace HPUIODataProvider
 
             // defect 70
             string turkishLocation = "LOCATİON";
-            string location;
+            string locationKey;
             if (CultureInfo.CurrentCulture.Name.ToLower().StartsWith("tr", StringComparison.OrdinalIgnoreCase))
             {
-                location = turkishLocation;
+                locationKey = turkishLocation;
             }
             else
             {
-                location = rowLocation;
+                locationKey = rowLocation;
             }
 
-            string locationValue = this.GetHeaderValue(headers, location);
+            string locationValue = this.GetHeaderValue(headers, locationKey);
             if (locationValue != null)
             {
                 this.location = locationValue;
@@ -929,8 +928,8 @@ namespace HPUIODataProvider
         {
             // Raw Bytes
             byte[] chunkReceivedValue = null;
-            byte[] chunkTmp = null;
-            byte[] chunk = null;
+            byte[] previousBody = null;
+            byte[] body = null;
 
             // Create a byte array for response
             int responseValLength = 0;
@@ -953,20 +952,20 @@ namespace HPUIODataProvider
                         receivedLen += this.usbPipeInputStream.Read(chunkReceivedValue, receivedLen, chunkSize - receivedLen);
                     }
 
-                    // Initialize Temp Tlv buffer from the original chunkTmp
-                    chunk = new byte[responseValLength + receivedLen];
+                    // Initialize Temp Tlv buffer from the original previousBody
+                    body = new byte[responseValLength + receivedLen];
 
                     // Copy the chunking of data
-                    if (chunkTmp != null)
+                    if (previousBody != null)
                     {
-                        Array.Copy(chunkTmp, chunk, responseValLength);
+                        Array.Copy(previousBody, body, responseValLength);
                     }
 
-                    Array.Copy(chunkReceivedValue, 0, chunk, responseValLength, receivedLen);
+                    Array.Copy(chunkReceivedValue, 0, body, responseValLength, receivedLen);
 
                     // Update buffer and Value length to the temp buffer
-                    chunkTmp = chunk;
-                    responseValLength = chunkTmp.Length;
+                    previousBody = body;
+                    responseValLength = previousBody.Length;
                     this.rawResponse.Append(Encoding.UTF8.GetString(chunkReceivedValue));
                 }
             }
@@ -977,7 +976,7 @@ namespace HPUIODataProvider
             }
 
             logger.Info("ReadChunkedResponseBody end");
-            return chunk;
+            return body;
         }
 
         /// <summary>
@@ -991,15 +990,15 @@ namespace HPUIODataProvider
             bool isLastCharInSize = false;
             char CHAR_CARRIAGERETURN = '\r';
             char CHAR_LINEFEED = '\n';
-            int reader = 0;
+            int byteRead = 0;
 
             logger.Info("ReadChunkSize start");
             while (!isLastCharInSize)
             {
                 try
                 {
-                    reader = this.usbPipeInputStream.ReadByte();
-                    chunkSizeBuffer[chunkSizeBufferAvailableLocation] = (char)reader;
+                    byteRead = this.usbPipeInputStream.ReadByte();
+                    chunkSizeBuffer[chunkSizeBufferAvailableLocation] = (char)byteRead;
                 }
                 catch (Exception exception)
                 {
@@ -1080,11 +1079,11 @@ namespace HPUIODataProvider
                 int value = Convert.ToInt32(chunkingString, 16);
                 if (value == 0)
                 {
-                    int LOCATEStatusCode1 = 0, LOCATEStatusCode2 = 0;
-                    LOCATEStatusCode1 = this.usbPipeInputStream.ReadByte();
-                    LOCATEStatusCode2 = this.usbPipeInputStream.ReadByte();
-                    this.rawResponse.Append((char)LOCATEStatusCode1);
-                    this.rawResponse.Append((char)LOCATEStatusCode2);
+                    int trailingCarriageReturn = 0, trailingLineFeed = 0;
+                    trailingCarriageReturn = this.usbPipeInputStream.ReadByte();
+                    trailingLineFeed = this.usbPipeInputStream.ReadByte();
+                    this.rawResponse.Append((char)trailingCarriageReturn);
+                    this.rawResponse.Append((char)trailingLineFeed);
                 }
 
                 return value;
@@ -1115,8 +1114,6 @@ namespace HPUIODataProvider
                 }
 
                 Uri requestUri = new Uri(uri);
-                HttpBaseProtocolFilter plugin = new HttpBaseProtocolFilter();
-
                 if (TryHttps(requestUri))
                 {
                     // Trust only certificates that validate
@@ -1126,7 +1123,6 @@ namespace HPUIODataProvider
                 }
 
                 HttpClient httpClient = new HttpClient();
-                var requestHeader = httpClient.DefaultRequestHeaders;
                 HttpResponseMessage response = new HttpResponseMessage();
                 try
                 {
@@ -1172,12 +1168,12 @@ namespace HPUIODataProvider
             try
             {
                 logger.Info(string.Format("uri={0}", requestUri));
-                var readDataTask = Task.Run(async () =>
+                var tryHttpsTask = Task.Run(async () =>
                 {
                     return await TryHttpsAsync(requestUri);
                 });
-                readDataTask.Wait();
-                error = readDataTask.Result;
+                tryHttpsTask.Wait();
+                error = tryHttpsTask.Result;
                 logger.Info(string.Format("result={0}", error));
                 return error;
             }
@@ -1194,15 +1190,13 @@ namespace HPUIODataProvider
         /// <returns>bool</returns>
         internal static async Task<bool> TryHttpsAsync(Uri requestUri)
         {
-            bool status = false;
+            bool requestFailed = false;
             HttpClient httpClient = new HttpClient();
-            HttpBaseProtocolFilter plugin = new HttpBaseProtocolFilter();
 
             // Trust only certificates that validate
             ServicePointManager.ServerCertificateValidationCallback =
                 (sender, certificate, chain, sslPolicyErrors) => { return sslPolicyErrors == System.Net.Security.SslPolicyErrors.None; };
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
-            httpClient = new HttpClient();
             HttpResponseMessage response = new HttpResponseMessage();
             try
             {
@@ -1213,10 +1207,10 @@ namespace HPUIODataProvider
             {
                 logger.Error("Detailed Message=" + exception.InnerException?.Message + ",Brief Message=" + exception.InnerException?.InnerException?.Message + "\n");
                 logger.Error(exception.Message);
-                status = true;
+                requestFailed = true;
             }
 
-            return status;
+            return requestFailed;
         }
 
         /// <summary>

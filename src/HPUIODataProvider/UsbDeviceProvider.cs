@@ -26,7 +26,7 @@ namespace HPUIODataProvider
 
                     if (deviceInformationCollection != null && deviceInformationCollection.Count > 0)
                     {
-                        DeviceInformation deviceInformation = deviceInformationCollection[0] as DeviceInformation;
+                        DeviceInformation deviceInformation = deviceInformationCollection[0];
                         device = await UsbDevice.FromIdAsync(deviceInformation.Id);
                     }
                 }).Wait();

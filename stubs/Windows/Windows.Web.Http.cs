@@ -1,4 +1,4 @@
-// Stand-in for the Windows Runtime's Windows.Web.Http (host): the status codes and the protocol filter the product names.
+// Stand-in for the Windows Runtime's Windows.Web.Http (host): the status codes the product names.
 namespace Windows.Web.Http
 {
     public enum HttpStatusCode
@@ -61,12 +61,5 @@ namespace Windows.Web.Http
         LoopDetected = 508,
         NotExtended = 510,
         NetworkAuthenticationRequired = 511,
-    }
-}
-
-namespace Windows.Web.Http.Filters
-{
-    public class HttpBaseProtocolFilter
-    {
     }
 }
