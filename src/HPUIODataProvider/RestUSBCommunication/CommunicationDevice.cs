@@ -88,8 +88,6 @@ namespace HPUIODataProvider.RestUSBCommunication
                 ProductId = HPDevice.VidPid
             };
 
-            var hpComDev = new HPCommunicationDevice();
-            hpComDev.HttpCommunication = this.HttpCommunication;
             var response = HttpGetRequest(new HttpRequest(uri));
             if (response.ResponseCode.Equals("200"))
             {

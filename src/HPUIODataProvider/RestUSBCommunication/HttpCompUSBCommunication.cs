@@ -60,33 +60,33 @@ namespace HPUIODataProvider.RestUSBCommunication
         /// <returns>Returns the HTTP response</returns>
         private HttpResponse HandleHttpRequest(HttpRequest request)
         {
-            Stream ioHTTP;
+            Stream ioStream;
             var iConnectionTimeout = request.ConnectionTimeout;
-            var httpRespone = this.OpenConnection(out ioHTTP, iConnectionTimeout);
+            var httpResponse = this.OpenConnection(out ioStream, iConnectionTimeout);
 
-            if (httpRespone.ResponseCode.Equals("200") && ioHTTP != null)
+            if (httpResponse.ResponseCode.Equals("200") && ioStream != null)
             {
-                using (ioHTTP)
+                using (ioStream)
                 {
                     // Initialize Proxy Class
                     this.m_httpProxy = new HttpProxy();
 
                     // Do the Http Request and get the returned value
-                    var retVal = this.m_httpProxy.DoRequest(ioHTTP, request.Request);
+                    var retVal = this.m_httpProxy.DoRequest(ioStream, request.Request);
 
                     if (retVal == HttpProxyReturnValue.Success ||
                         retVal == HttpProxyReturnValue.SuccessClose)
                     {
                         // get the response from the proxy
-                        httpRespone = this.m_httpProxy.Response;
+                        httpResponse = this.m_httpProxy.Response;
                     }// end if
                     else
                     {
-                        httpRespone = new HttpResponse("904");
+                        httpResponse = new HttpResponse("904");
                     }
                 }
             }
-            return httpRespone;
+            return httpResponse;
         }
 
         public override HttpResponse HttpGetRequest(HttpRequest request, Boolean secure)

@@ -340,8 +340,7 @@ namespace HPUIODataProvider.RestUSBCommunication
             PickApartRequest(request);
 
             // Initilize the character encoding
-            Encoding charEncoding = System.Text.Encoding.UTF8;
-            SetCharacterEncoding(charEncoding);
+            SetCharacterEncoding(Encoding.UTF8);
         }
 
         /// <summary>
@@ -355,11 +354,11 @@ namespace HPUIODataProvider.RestUSBCommunication
 
             // Pick apart the request string, and set each value in controller
             string requestLine = request.Substring(0, request.IndexOf("\r\n", StringComparison.OrdinalIgnoreCase));
-            string[] requestLines = requestLine.Split(' ');
-            SetRequestMethod(requestLines[0]);
-            SetRequestURL(requestLines[1]);
+            string[] requestLineParts = requestLine.Split(' ');
+            SetRequestMethod(requestLineParts[0]);
+            SetRequestURL(requestLineParts[1]);
 
-            string protocolVersion = requestLines[2];
+            string protocolVersion = requestLineParts[2];
             SetHttp1_0(protocolVersion.Equals("Http/1.0"));
 
             //Set request            
@@ -473,8 +472,7 @@ namespace HPUIODataProvider.RestUSBCommunication
         protected byte[] ReceiveHttpResponse()
         {
             //Read the http Headers.
-            string[] headers = null;
-            headers = ReadHttpResponseHeaders();
+            string[] headers = ReadHttpResponseHeaders();
 
             AnalyzeHttpResponseHeaders(headers);
 
@@ -582,24 +580,24 @@ namespace HPUIODataProvider.RestUSBCommunication
         /// <param name="headers">all headers from the response</param>		
         private bool TestResponseHeaderForTransferEncoding(string[] headers)
         {
-            string atributteOne = "TRANSFER-ENCODING";
-            string atributteTwo = "TRANSFER-ENCODİNG"; // "I" with a point
-            string atributte;
+            string headerName = "TRANSFER-ENCODING";
+            string turkishHeaderName = "TRANSFER-ENCODİNG"; // "I" with a point
+            string headerKey;
             if (CultureInfo.CurrentCulture.Name.ToLower(CultureInfo.InvariantCulture)
                 .StartsWith("tr", StringComparison.OrdinalIgnoreCase))
             {
-                atributte = atributteTwo;
-                if (string.IsNullOrEmpty(GetHeaderValue(headers, atributte)))
+                headerKey = turkishHeaderName;
+                if (string.IsNullOrEmpty(GetHeaderValue(headers, headerKey)))
                 {
-                    atributte = atributteOne;
+                    headerKey = headerName;
                 }
             }
             else
             {
-                atributte = atributteOne;
+                headerKey = headerName;
             }
             //First Process header has an unique formatting.
-            string value = GetHeaderValue(headers, atributte);
+            string value = GetHeaderValue(headers, headerKey);
             if (value != null && value.ToUpper(CultureInfo.InvariantCulture).Equals("CHUNKED"))
             {
                 SetHeaderFlags(ACTION_CHUNKED);
@@ -622,21 +620,21 @@ namespace HPUIODataProvider.RestUSBCommunication
         /// <param name="headers">all headers from the response</param>		
         private bool TestResponseHeaderForLocation(string[] headers)
         {
-            string atributteOne = "LOCATION";
-            string atributteTwo = "LOCATİON"; // "I" with a point
-            string atributte;
+            string headerName = "LOCATION";
+            string turkishHeaderName = "LOCATİON"; // "I" with a point
+            string headerKey;
             if (CultureInfo.CurrentCulture.Name.ToLower(CultureInfo.InvariantCulture)
                 .StartsWith("tr", StringComparison.OrdinalIgnoreCase))
             {
-                atributte = atributteTwo;
+                headerKey = turkishHeaderName;
             }
             else
             {
-                atributte = atributteOne;
+                headerKey = headerName;
             }
 
             //First Process header has an unique formatting.
-            string value = GetHeaderValue(headers, atributte);
+            string value = GetHeaderValue(headers, headerKey);
             if (value != null)
             {
                 this._location = value;
@@ -714,20 +712,20 @@ namespace HPUIODataProvider.RestUSBCommunication
             }
             if (IsActionContentLength())
             {
-                byte[] temp = null;
+                byte[] body = null;
                 try
                 {
 
                     if (_contentLengthValue > 0)
                     {
-                        temp = new byte[_contentLengthValue];
+                        body = new byte[_contentLengthValue];
                         int length = 0;
 
-                        if ((length = _streams.Read(temp, 0, _contentLengthValue)) != -1)
+                        if ((length = _streams.Read(body, 0, _contentLengthValue)) != -1)
                         {
                             while (length < _contentLengthValue)
                             {
-                                int read = _streams.Read(temp, length, (_contentLengthValue - length));
+                                int read = _streams.Read(body, length, (_contentLengthValue - length));
                                 if (read == 0)
                                     throw new EndOfStreamException();
                                 length += read;
@@ -736,7 +734,7 @@ namespace HPUIODataProvider.RestUSBCommunication
                     }
                     else
                     {
-                        temp = new byte[0];
+                        body = new byte[0];
                     }
                 }
                 catch (Exception e)
@@ -744,8 +742,8 @@ namespace HPUIODataProvider.RestUSBCommunication
                     throw new ReadException(e);
                 }
 
-                _rawResponse.Append(Encoding.UTF8.GetString(temp));
-                return temp;
+                _rawResponse.Append(Encoding.UTF8.GetString(body));
+                return body;
             }
             return null;
         }
@@ -809,7 +807,7 @@ namespace HPUIODataProvider.RestUSBCommunication
         /// <returns>Returns the chunk size</returns>
         private int ReadChunkSize()
         {
-            char[] chunckHeader = new char[1000];
+            char[] chunkHeader = new char[1000];
             int iIndex = 0;
             bool bDone = false;
             char cr = (char)Convert.ToInt32("13");
@@ -824,22 +822,22 @@ namespace HPUIODataProvider.RestUSBCommunication
                     b = _streams.ReadByte();
                     if (b == -1)
                         throw new EndOfStreamException();
-                    chunckHeader[iIndex] = (char)b;
+                    chunkHeader[iIndex] = (char)b;
                 }
                 catch (Exception e)
                 {
                     throw new ReadException(e);
                 }
                 iIndex++;
-                strBuff = new string(chunckHeader);
+                strBuff = new string(chunkHeader);
 
-                if (iIndex == (chunckHeader.Length - 1))
+                if (iIndex == (chunkHeader.Length - 1))
                 {
                     Thread.Sleep(100);
                     if (System.Text.RegularExpressions.Regex.IsMatch(strBuff, @"\0"))
                     {
                         iIndex = 0;
-                        chunckHeader = new char[12];
+                        chunkHeader = new char[12];
                     }
                     else
                     {
@@ -849,46 +847,46 @@ namespace HPUIODataProvider.RestUSBCommunication
 
                 if (iIndex >= 2)
                 {
-                    bDone = chunckHeader[iIndex - 2].Equals(cr) && chunckHeader[iIndex - 1].Equals(nl);
+                    bDone = chunkHeader[iIndex - 2].Equals(cr) && chunkHeader[iIndex - 1].Equals(nl);
 
                     if (bDone && iIndex == 2)
                     {
                         bDone = false;
                         iIndex = 0;
-                        chunckHeader = new char[12];
+                        chunkHeader = new char[12];
                     }
                 }
             }
-            _rawResponse.Append(chunckHeader);
-            // decode the chunck header, it is an hexadecimal value 
-            string strBuff2 = new string(chunckHeader, 0, (iIndex - 2)).Trim();
-            if (strBuff2 == "\00")
+            _rawResponse.Append(chunkHeader);
+            // decode the chunk header, it is an hexadecimal value 
+            string chunkSizeHex = new string(chunkHeader, 0, (iIndex - 2)).Trim();
+            if (chunkSizeHex == "\00")
             {
-                strBuff2 = "0";
+                chunkSizeHex = "0";
             }
-            if (strBuff2.Contains("\0"))
+            if (chunkSizeHex.Contains("\0"))
             {
-                strBuff2 = strBuff2.Substring(1);
+                chunkSizeHex = chunkSizeHex.Substring(1);
             }
             try
             {
-                strBuff2 = strBuff2.Replace(" ", string.Empty);
-                strBuff2 = strBuff2.Replace("\0", string.Empty);
-                strBuff2 = strBuff2.Replace("NULL", string.Empty);
-                int l = System.Convert.ToInt32(strBuff2, 16);
+                chunkSizeHex = chunkSizeHex.Replace(" ", string.Empty);
+                chunkSizeHex = chunkSizeHex.Replace("\0", string.Empty);
+                chunkSizeHex = chunkSizeHex.Replace("NULL", string.Empty);
+                int chunkSize = System.Convert.ToInt32(chunkSizeHex, 16);
 
-                if (l == 0)
+                if (chunkSize == 0)
                 {
-                    int bCurrentByte;
-                    int cret = 0;
-                    bCurrentByte = _streams.ReadByte();
-                    cret = _streams.ReadByte();
+                    int trailingCarriageReturn;
+                    int trailingLineFeed = 0;
+                    trailingCarriageReturn = _streams.ReadByte();
+                    trailingLineFeed = _streams.ReadByte();
                     
-                    _rawResponse.Append((char)bCurrentByte);
-                    _rawResponse.Append((char)cret);
+                    _rawResponse.Append((char)trailingCarriageReturn);
+                    _rawResponse.Append((char)trailingLineFeed);
                 }
 
-                return l;//Convert token to Int32 
+                return chunkSize;//Convert token to Int32 
             }
             catch (Exception e)
             {

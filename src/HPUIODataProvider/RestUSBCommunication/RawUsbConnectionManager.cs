@@ -15,10 +15,10 @@ namespace HPUIODataProvider.RestUSBCommunication
             UsbRawStream stream=null;
             try
             {
-                var _devicePath = GetDevicePathRest(HPDevice.VidPid);
-                if (!string.IsNullOrEmpty(_devicePath))
+                var devicePath = GetDevicePathRest(HPDevice.VidPid);
+                if (!string.IsNullOrEmpty(devicePath))
                 {
-                    _usbDevice = new RawUsbDevice(_devicePath);
+                    _usbDevice = new RawUsbDevice(devicePath);
                 }
 
                 if (_usbDevice != null)
@@ -39,12 +39,12 @@ namespace HPUIODataProvider.RestUSBCommunication
 
         }
 
-        private UsbRawStream OpenDeviceStream(IRawUsbDevice _usbDevice)
+        private UsbRawStream OpenDeviceStream(IRawUsbDevice usbDevice)
         {
             UsbRawStream stream = null;
             
-            _usbDevice.OpenDevice(HPUIODataProvider.DeviceMode.Overlapped, HPUIODataProvider.DeviceMode.Overlapped, ShareMode.ShareRead | ShareMode.ShareWrite);
-            var handle = _usbDevice.Handle;
+            usbDevice.OpenDevice(HPUIODataProvider.DeviceMode.Overlapped, HPUIODataProvider.DeviceMode.Overlapped, ShareMode.ShareRead | ShareMode.ShareWrite);
+            var handle = usbDevice.Handle;
 
             if (handle.IsInvalid)
             {
@@ -62,36 +62,36 @@ namespace HPUIODataProvider.RestUSBCommunication
         private string _productId;
         private bool bWinUsb;
 
-        private static string GetDevicePathRest(String strPid)
+        private static string GetDevicePathRest(String vidPid)
         {
             string strDevicePath = string.Empty;
-            Microsoft.Win32.RegistryKey rKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Enum\USB");
-            if (rKey == null)
+            Microsoft.Win32.RegistryKey usbEnumKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Enum\USB");
+            if (usbEnumKey == null)
                 return string.Empty;    //Error 
             // Search the USB device keys for the one with the REST flag set
-            foreach (string sKeyName in rKey.GetSubKeyNames())
+            foreach (string sKeyName in usbEnumKey.GetSubKeyNames())
             {
-                Microsoft.Win32.RegistryKey rsK = rKey.OpenSubKey(sKeyName);
+                Microsoft.Win32.RegistryKey deviceKey = usbEnumKey.OpenSubKey(sKeyName);
 
-                if ((rsK != null) && (sKeyName.ToLower().IndexOf(strPid.ToLower()) != -1))
+                if ((deviceKey != null) && (sKeyName.ToLower().IndexOf(vidPid.ToLower()) != -1))
                 {
 
-                    foreach (string sSubKey in rsK.GetSubKeyNames())
+                    foreach (string sSubKey in deviceKey.GetSubKeyNames())
                     {
-                        Microsoft.Win32.RegistryKey k1 = rsK.OpenSubKey(sSubKey);
-                        if (k1 != null)
+                        Microsoft.Win32.RegistryKey instanceKey = deviceKey.OpenSubKey(sSubKey);
+                        if (instanceKey != null)
                         {
 
-                            foreach (string key in k1.GetSubKeyNames())
+                            foreach (string key in instanceKey.GetSubKeyNames())
                             {
                                 if (key != null)
                                 {
                                     if (key == "Device Parameters")
                                     {
-                                        Microsoft.Win32.RegistryKey k2 = k1.OpenSubKey(key);
-                                        if (k2 != null)
+                                        Microsoft.Win32.RegistryKey deviceParametersKey = instanceKey.OpenSubKey(key);
+                                        if (deviceParametersKey != null)
                                         {
-                                            object regObj = k2.GetValue("REST");
+                                            object regObj = deviceParametersKey.GetValue("REST");
                                             if (regObj != null)
                                             {
 
