@@ -527,9 +527,9 @@ namespace HPUIODataProvider.Services
                         XmlDocument xmlDocument = new XmlDocument();
 
                         xmlDocument.LoadXml(responseString);
-                        foreach (var channelBand in xmlDocument.GetElementsByTagName("iocap:FrequencyBandSupport"))
+                        foreach (XmlNode frequencyBandSupportNode in xmlDocument.GetElementsByTagName("iocap:FrequencyBandSupport"))
                         {
-                            foreach (XmlNode child in ((XmlNode)channelBand).ChildNodes)
+                            foreach (XmlNode child in frequencyBandSupportNode.ChildNodes)
                             {
                                 frequencyBandSupport.Add(child.InnerText);
                             }
@@ -854,7 +854,7 @@ namespace HPUIODataProvider.Services
 
         private List<string> GetIPVersionSupportLEDM()
         {
-            List<string> responseStrings = new List<string>();
+            List<string> ipVersionSupport = new List<string>();
             if (HPDevice.Type != HPDevice.DeviceType.CDM)
             {
 
@@ -880,12 +880,12 @@ namespace HPUIODataProvider.Services
                     {
                         XmlDocument xmlDocument = new XmlDocument();
                         xmlDocument.LoadXml(responseString);
-                        foreach (XmlNode IPVersionSupport in xmlDocument.GetElementsByTagName("dd:IPVersionSupport"))
+                        foreach (XmlNode ipVersionSupportNode in xmlDocument.GetElementsByTagName("dd:IPVersionSupport"))
                         {
-                            responseStrings.Add(IPVersionSupport?.InnerText);
+                            ipVersionSupport.Add(ipVersionSupportNode?.InnerText);
                         }
-                        responseStrings = responseStrings?.Count == 0 ? null : responseStrings;
-                        return responseStrings;
+                        ipVersionSupport = ipVersionSupport?.Count == 0 ? null : ipVersionSupport;
+                        return ipVersionSupport;
                     }
                     else
                     {
@@ -898,7 +898,7 @@ namespace HPUIODataProvider.Services
                     throw ex;
                 }
             }
-            return responseStrings;
+            return ipVersionSupport;
         }
 
         private List<string> GetIPVersionSupportCDM()
@@ -1294,11 +1294,11 @@ namespace HPUIODataProvider.Services
 
                         xmlDocument.LoadXml(responseString);
 
-                        foreach (XmlNode adapterName in xmlDocument.GetElementsByTagName("io:HardwareConfig"))
+                        foreach (XmlNode hardwareConfigNode in xmlDocument.GetElementsByTagName("io:HardwareConfig"))
                         {
-                            if (adapterName["dd:Name"] != null)
+                            if (hardwareConfigNode["dd:Name"] != null)
                             {
-                                results.Add(adapterName["dd:Name"].InnerText, adapterName["dd:Name"].InnerText);
+                                results.Add(hardwareConfigNode["dd:Name"].InnerText, hardwareConfigNode["dd:Name"].InnerText);
                             }
                         }
                         results = results?.Count == 0 ? null : results;
@@ -1345,15 +1345,15 @@ namespace HPUIODataProvider.Services
 
                         XmlDocument xmlDocument = new XmlDocument();
                         xmlDocument.LoadXml(responseString);
-                        XmlNodeList hardwareConfig = xmlDocument.GetElementsByTagName("io:Adapter");
+                        XmlNodeList adapterNodes = xmlDocument.GetElementsByTagName("io:Adapter");
                         String resourceType = String.Empty;
                         String adapterName = String.Empty;
 
-                        foreach (XmlNode configured in hardwareConfig)
+                        foreach (XmlNode adapterNode in adapterNodes)
                         {
-                            foreach (XmlNode hardwareConfigs in configured.ChildNodes)
+                            foreach (XmlNode adapterChildNode in adapterNode.ChildNodes)
                             {
-                                foreach (XmlNode mapResourceType in hardwareConfigs.ChildNodes)
+                                foreach (XmlNode mapResourceType in adapterChildNode.ChildNodes)
                                 {
                                     if (mapResourceType.Name == "map:ResourceType")
                                     {
@@ -1364,9 +1364,9 @@ namespace HPUIODataProvider.Services
                                     }
 
                                 }
-                                if (hardwareConfigs.Name == "io:HardwareConfig")
+                                if (adapterChildNode.Name == "io:HardwareConfig")
                                 {
-                                    adapterName = hardwareConfigs["dd:Name"].InnerText;
+                                    adapterName = adapterChildNode["dd:Name"].InnerText;
                                 }
                                 if (!string.IsNullOrEmpty(adapterName) && !string.IsNullOrEmpty(resourceType))
                                 {
@@ -1426,11 +1426,11 @@ namespace HPUIODataProvider.Services
                         XmlDocument xmlDocument = new XmlDocument();
                         xmlDocument.LoadXml(responseString);
 
-                        foreach (XmlNode connectionState in xmlDocument.GetElementsByTagName("io:HardwareConfig"))
+                        foreach (XmlNode hardwareConfigNode in xmlDocument.GetElementsByTagName("io:HardwareConfig"))
                         {
-                            if (connectionState["dd:Name"] != null && connectionState["dd:IsConnected"] != null)
+                            if (hardwareConfigNode["dd:Name"] != null && hardwareConfigNode["dd:IsConnected"] != null)
                             {
-                                results.Add(connectionState["dd:Name"].InnerText, connectionState["dd:IsConnected"].InnerText);
+                                results.Add(hardwareConfigNode["dd:Name"].InnerText, hardwareConfigNode["dd:IsConnected"].InnerText);
                             }
                         }
                         results = results?.Count == 0 ? null : results;
@@ -1478,11 +1478,11 @@ namespace HPUIODataProvider.Services
                         XmlDocument xmlDocument = new XmlDocument();
                         xmlDocument.LoadXml(responseString);
 
-                        foreach (XmlNode signalStrength in xmlDocument.GetElementsByTagName("io:SignalInfo"))
+                        foreach (XmlNode signalInfoNode in xmlDocument.GetElementsByTagName("io:SignalInfo"))
                         {
-                            if (signalStrength["wifi:SignalStrength"] != null)
+                            if (signalInfoNode["wifi:SignalStrength"] != null)
                             {
-                                results.Add("SignalStrength", signalStrength["wifi:SignalStrength"].InnerText);
+                                results.Add("SignalStrength", signalInfoNode["wifi:SignalStrength"].InnerText);
                             }
                         }
                         results = results?.Count == 0 ? null : results;
@@ -1649,11 +1649,11 @@ namespace HPUIODataProvider.Services
                     {
                         XmlDocument xmlDocument = new XmlDocument();
                         xmlDocument.LoadXml(responseString);
-                        XmlNodeList hardwareConfig = xmlDocument.GetElementsByTagName("io:HardwareConfig");
+                        XmlNodeList hardwareConfigNodes = xmlDocument.GetElementsByTagName("io:HardwareConfig");
                         String dBm = String.Empty;
-                        foreach (XmlNode hardwareConfigs in hardwareConfig)
+                        foreach (XmlNode hardwareConfigNode in hardwareConfigNodes)
                         {
-                            foreach (XmlNode hardwareConfigSplittedNode in hardwareConfigs.ChildNodes)
+                            foreach (XmlNode hardwareConfigSplittedNode in hardwareConfigNode.ChildNodes)
                             {
                                 if (hardwareConfigSplittedNode.Name == "io:WifiNetwork")
                                 {
@@ -1669,13 +1669,13 @@ namespace HPUIODataProvider.Services
                                     }
                                 }
                             }
-                            if (hardwareConfigs["dd:Name"] != null)
+                            if (hardwareConfigNode["dd:Name"] != null)
                             {
-                                results.Add(hardwareConfigs["dd:Name"].InnerText, new AdapterConfigDetails()
+                                results.Add(hardwareConfigNode["dd:Name"].InnerText, new AdapterConfigDetails()
                                 {
-                                    AdapterName = hardwareConfigs["dd:Name"]?.InnerText,
-                                    MacAddress = hardwareConfigs["dd:MacAddress"]?.InnerText,
-                                    ConnectionState = hardwareConfigs["dd:IsConnected"]?.InnerText,
+                                    AdapterName = hardwareConfigNode["dd:Name"]?.InnerText,
+                                    MacAddress = hardwareConfigNode["dd:MacAddress"]?.InnerText,
+                                    ConnectionState = hardwareConfigNode["dd:IsConnected"]?.InnerText,
                                     DBM = dBm
                                 });
                             }

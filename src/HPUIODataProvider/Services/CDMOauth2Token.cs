@@ -40,10 +40,10 @@ namespace HPUIODataProvider.Services
                         {
                             if (HPDevice.UsbHttpResponseCode == "200" || HPDevice.UsbHttpResponseCode == "201")
                             {
-                                CDMBaseObjects.CDMTokenResponsedune tokenResponseJson = JsonConvert.DeserializeObject<CDMBaseObjects.CDMTokenResponsedune>(cdmTokenResponse);
-                                if (null != tokenResponseJson && null != tokenResponseJson.access_token)
+                                CDMBaseObjects.CDMTokenResponsedune tokenResponse = JsonConvert.DeserializeObject<CDMBaseObjects.CDMTokenResponsedune>(cdmTokenResponse);
+                                if (null != tokenResponse && null != tokenResponse.access_token)
                                 {
-                                    HPDevice.Token = tokenResponseJson.access_token;
+                                    HPDevice.Token = tokenResponse.access_token;
                                 }
                             }
                         }

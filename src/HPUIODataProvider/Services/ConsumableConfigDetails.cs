@@ -70,7 +70,7 @@ namespace HPUIODataProvider.Services
         }
 
         /// <summary>
-        /// Gictionary of color name and percentage ink level
+        /// Dictionary of color name and percentage ink level
         /// </summary>
         public UIOResponse GetInkLevel(out Dictionary<string, string> inkLevel)
         {
@@ -371,18 +371,18 @@ namespace HPUIODataProvider.Services
                             var consumableState = string.Empty;
                             var isRefilled = string.Empty;
 
-                            foreach (XmlNode conList in consumableInfo.ChildNodes)
+                            foreach (XmlNode childNode in consumableInfo.ChildNodes)
                             {
-                                if (conList.Name.Equals("dd:ConsumableLifeState"))
+                                if (childNode.Name.Equals("dd:ConsumableLifeState"))
                                 {
-                                    if (conList["dd:ConsumableState"] != null)
+                                    if (childNode["dd:ConsumableState"] != null)
                                     {
-                                        consumableState = conList["dd:ConsumableState"].InnerText;
+                                        consumableState = childNode["dd:ConsumableState"].InnerText;
                                     }
 
-                                    if (conList["dd:IsRefilled"] != null)
+                                    if (childNode["dd:IsRefilled"] != null)
                                     {
-                                        isRefilled = conList["dd:IsRefilled"].InnerText;
+                                        isRefilled = childNode["dd:IsRefilled"].InnerText;
                                     }
                                 }
                             }
@@ -432,14 +432,14 @@ namespace HPUIODataProvider.Services
 
                 if (suppliesPublic != null)
                 {
-                    foreach (var suppliesList in suppliesPublic.SuppliesList)
+                    foreach (var supply in suppliesPublic.SuppliesList)
                     {
-                        if (suppliesList != null)
+                        if (supply != null)
                         {
-                            if (suppliesList.SupplyColorCode.ToString() != null && suppliesList.WarrantyExpired != null)
+                            if (supply.SupplyColorCode.ToString() != null && supply.WarrantyExpired != null)
                             {
-                                warrantyStatus.Add(suppliesList.SupplyColorCode.ToString(),
-                                    suppliesList.WarrantyExpired);
+                                warrantyStatus.Add(supply.SupplyColorCode.ToString(),
+                                    supply.WarrantyExpired);
                             }
                         }
                     }
@@ -660,11 +660,11 @@ namespace HPUIODataProvider.Services
 
                 if (suppliesPublic != null)
                 {
-                    foreach (var suppliesList in suppliesPublic.SuppliesList)
+                    foreach (var supply in suppliesPublic.SuppliesList)
                     {
-                        if (suppliesList.SupplyColorCode.ToString() != null && suppliesList.Brand != null)
+                        if (supply.SupplyColorCode.ToString() != null && supply.Brand != null)
                         {
-                            suppliesStatus.Add(suppliesList.SupplyColorCode.ToString(), suppliesList.Brand);
+                            suppliesStatus.Add(supply.SupplyColorCode.ToString(), supply.Brand);
                         }
                     }
 
@@ -884,7 +884,7 @@ namespace HPUIODataProvider.Services
         {
             try
             {
-                LifetimeCounters lifetimeCounters = GetTotalImpressionCount();
+                LifetimeCounters lifetimeCounters = GetLifetimeCounters();
 
                 if (lifetimeCounters?.PrintUsage?.Impressions != null)
                 {
@@ -919,22 +919,22 @@ namespace HPUIODataProvider.Services
                 SuppliesPublic suppliesPublic = GetSuppliesPublic();
                 if (suppliesPublic != null)
                 {
-                    foreach (var suppliesList in suppliesPublic.SuppliesList)
+                    foreach (var supply in suppliesPublic.SuppliesList)
                     {
-                        if (suppliesList.SupplyColorCode.ToString() != null && suppliesList.PercentLifeDisplay != null)
+                        if (supply.SupplyColorCode.ToString() != null && supply.PercentLifeDisplay != null)
                         {
-                            inkLevel.Add(suppliesList.SupplyColorCode.ToString(), suppliesList.PercentLifeDisplay);
+                            inkLevel.Add(supply.SupplyColorCode.ToString(), supply.PercentLifeDisplay);
                         }
                     }
 
                     if (inkLevel?.Count <= 0)
                     {
                         string status = string.Empty;
-                        foreach (var suppliesList in suppliesPublic.SuppliesList)
+                        foreach (var supply in suppliesPublic.SuppliesList)
                         {
-                            if (suppliesList.StateReasons != null)
+                            if (supply.StateReasons != null)
                             {
-                                status = suppliesList.StateReasons[0].ToString();
+                                status = supply.StateReasons[0].ToString();
                             }
                         }
                         HttpRequestResponse.Status = HttpRequestResponse.GetConsumableState(status);
@@ -1028,8 +1028,7 @@ namespace HPUIODataProvider.Services
                 if (string.IsNullOrEmpty(responseData) == false)
                 {
                     logger.Info("Deserializing  " + SUPPLY_ASSESSMENT);
-                    SupplyAssessment suppliesAssessmentServiceResponse = JsonConvert.DeserializeObject<SupplyAssessment>(responseData);
-                    return suppliesAssessmentServiceResponse;
+                    return JsonConvert.DeserializeObject<SupplyAssessment>(responseData);
                 }
                 else
                 {
@@ -1062,7 +1061,7 @@ namespace HPUIODataProvider.Services
             }
         }
 
-        private LifetimeCounters GetTotalImpressionCount()
+        private LifetimeCounters GetLifetimeCounters()
         {
             LifetimeCounters lifetimeCounters;
 

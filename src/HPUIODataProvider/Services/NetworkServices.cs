@@ -193,10 +193,10 @@ namespace HPUIODataProvider.Services
 
         private string RemoveXmlHiddenCharacter(string responseString)
         {
-            string txt = System.Text.Encoding.UTF8.GetString(System.Text.Encoding.UTF8.GetPreamble());
-            if (responseString.StartsWith(txt))
+            string utf8Bom = System.Text.Encoding.UTF8.GetString(System.Text.Encoding.UTF8.GetPreamble());
+            if (responseString.StartsWith(utf8Bom))
             {
-                responseString = responseString.Remove(0, txt.Length);
+                responseString = responseString.Remove(0, utf8Bom.Length);
             }
             return responseString;
         }

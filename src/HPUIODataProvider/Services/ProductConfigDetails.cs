@@ -288,20 +288,20 @@ namespace HPUIODataProvider.Services
                 else
                 {
                     logger.Info("GET  /cdm/system/v1/identity");
-                    var xmlData = "";
+                    var responseData = "";
                     if (HPDevice.IsUsbPrinter && !string.IsNullOrEmpty(HPDevice.PID))
                     {
-                        xmlData = httpUtil.UsbHttpGetAsync(HPDevice.PID, SYSTEM_IDENTITY).Result;
+                        responseData = httpUtil.UsbHttpGetAsync(HPDevice.PID, SYSTEM_IDENTITY).Result;
                     }
                     else
                     {
-                        xmlData = httpUtil.ReadCdmServiceData(HPDevice.IP, SYSTEM_IDENTITY);
+                        responseData = httpUtil.ReadCdmServiceData(HPDevice.IP, SYSTEM_IDENTITY);
                     }
 
-                    if (!string.IsNullOrEmpty(xmlData))
+                    if (!string.IsNullOrEmpty(responseData))
                     {
                         logger.Info("Deserializing /cdm/system/v1/identity");
-                        SystemIdentity systemIdentity = JsonConvert.DeserializeObject<SystemIdentity>(xmlData);
+                        SystemIdentity systemIdentity = JsonConvert.DeserializeObject<SystemIdentity>(responseData);
                         logger.Info("/cdm/system/v1/identityAdded to cache");
                         _cdmCache.Add(SYSTEM_IDENTITY, systemIdentity);
                         return systemIdentity;
@@ -355,7 +355,7 @@ namespace HPUIODataProvider.Services
         /// <returns></returns>
         private string GetFWVersionLEDM()
         {
-            string formatter = string.Empty;
+            string fwVersion = string.Empty;
             try
             {
                 if (HPDevice.Type != HPDevice.DeviceType.CDM)
@@ -366,8 +366,8 @@ namespace HPUIODataProvider.Services
                         HttpRequestResponse.Status = HttpRequestResponse.ResponseStatus.OK;
                         HttpRequestResponse.ResponseCode = "200";
                         logger.Info("Service available in cache : /DevMgmt/ProductConfigDyn.xml");
-                        formatter = FWVersion(_productConfigDynCache[LEDM_RESOURCE_PRODUCT_CONFIG_DYN]);
-                        if (formatter == null)
+                        fwVersion = FWVersion(_productConfigDynCache[LEDM_RESOURCE_PRODUCT_CONFIG_DYN]);
+                        if (fwVersion == null)
                         {
                             HttpRequestResponse.Uri = LEDM_RESOURCE_PRODUCT_CONFIG_DYN;
                             HttpRequestResponse.Status = HttpRequestResponse.ResponseStatus.XmlNodeDoesNotExist;
@@ -375,7 +375,7 @@ namespace HPUIODataProvider.Services
                             logger.Info("Xml node not found");
                         }
                         HttpRequestResponse.ResponseCode = "200";
-                        return formatter;
+                        return fwVersion;
                     }
                     else
                     {
@@ -396,15 +396,15 @@ namespace HPUIODataProvider.Services
                             if (ValidateXml(xmlData))
                             {
 
-                                formatter = FWVersion(xmlData);
-                                if (formatter == null)
+                                fwVersion = FWVersion(xmlData);
+                                if (fwVersion == null)
                                 {
                                     HttpRequestResponse.Uri = LEDM_RESOURCE_PRODUCT_CONFIG_DYN;
                                     HttpRequestResponse.Status = HttpRequestResponse.ResponseStatus.XmlNodeDoesNotExist;
                                     HttpRequestResponse.ResponseCode = null;
                                     logger.Info("Xml node not found");
                                 }
-                                return formatter;
+                                return fwVersion;
                             }
                             else
                             {
@@ -425,7 +425,7 @@ namespace HPUIODataProvider.Services
                 logger.Error(ex.Message);
                 throw ex;
             }
-            return formatter;
+            return fwVersion;
         }
 
         /// <summary>
@@ -781,7 +781,7 @@ namespace HPUIODataProvider.Services
         /// <returns></returns>
         private Dictionary<string, string> GetProductInformationLEDM()
         {
-            Dictionary<string, string> Dictionary = new Dictionary<string, string>();
+            Dictionary<string, string> productInformation = new Dictionary<string, string>();
             try
             {
                 if (HPDevice.Type != HPDevice.DeviceType.CDM)
@@ -801,12 +801,12 @@ namespace HPUIODataProvider.Services
                             HttpRequestResponse.Status = HttpRequestResponse.ResponseStatus.XmlNodeDoesNotExist;
                             HttpRequestResponse.ResponseCode = null;
                             logger.Info("Xml node not found");
-                            return Dictionary;
+                            return productInformation;
                         }
                         HttpRequestResponse.ResponseCode = "200";
-                        Dictionary.Add("ProductNumber", productNumber);
-                        Dictionary.Add("SerialNumber", serialNumber);
-                        return Dictionary;
+                        productInformation.Add("ProductNumber", productNumber);
+                        productInformation.Add("SerialNumber", serialNumber);
+                        return productInformation;
                     }
                     else
                     {
@@ -834,11 +834,11 @@ namespace HPUIODataProvider.Services
                                     HttpRequestResponse.Status = HttpRequestResponse.ResponseStatus.XmlNodeDoesNotExist;
                                     HttpRequestResponse.ResponseCode = null;
                                     logger.Info("Xml node not found");
-                                    return Dictionary;
+                                    return productInformation;
                                 }
-                                Dictionary.Add("ProductNumber", productNumber);
-                                Dictionary.Add("SerialNumber", serialNumber);
-                                return Dictionary;
+                                productInformation.Add("ProductNumber", productNumber);
+                                productInformation.Add("SerialNumber", serialNumber);
+                                return productInformation;
                             }
                             else
                             {
@@ -868,7 +868,7 @@ namespace HPUIODataProvider.Services
         /// <returns></returns>
         private Dictionary<string, string> GetProductInformationCDM()
         {
-            Dictionary<string, string> Dictionary = new Dictionary<string, string>();
+            Dictionary<string, string> productInformation = new Dictionary<string, string>();
             try
             {
                 SystemIdentity systemIdentity = GetSystemIdentity();
@@ -876,9 +876,9 @@ namespace HPUIODataProvider.Services
                 {
                     logger.Info("ProductNumber : " + systemIdentity.ProductNumber);
                     logger.Info("SerialNumber : " + systemIdentity.SerialNumber);
-                    Dictionary.Add("ProductNumber", systemIdentity.ProductNumber);
-                    Dictionary.Add("SerialNumber", systemIdentity.SerialNumber);
-                    return Dictionary;
+                    productInformation.Add("ProductNumber", systemIdentity.ProductNumber);
+                    productInformation.Add("SerialNumber", systemIdentity.SerialNumber);
+                    return productInformation;
                 }
                 else
                 {
@@ -890,7 +890,7 @@ namespace HPUIODataProvider.Services
                 logger.Error(ex.Message);
                 throw ex;
             }
-            return Dictionary;
+            return productInformation;
         }
 
         /// <summary>
@@ -928,13 +928,13 @@ namespace HPUIODataProvider.Services
         /// <summary>
         /// Calculates BOD
         /// </summary>
-        /// <param Name="sId"></param>
+        /// <param Name="serviceId"></param>
         /// <returns></returns>
-        private string CalculateBODFromServiceID(string sId)
+        private string CalculateBODFromServiceID(string serviceId)
         {
             try
             {
-                int serviceIdNum = Int32.Parse(sId);
+                int serviceIdNum = Int32.Parse(serviceId);
                 if (serviceIdNum <= 0)
                 {
                     HttpRequestResponse.ResponseCode = "";
@@ -953,7 +953,7 @@ namespace HPUIODataProvider.Services
                 else if (year % 4 == 0)
                     isleap = 1;
 
-                int[] day_of_Month = { 31, 28 + isleap, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31 };
+                int[] daysInMonth = { 31, 28 + isleap, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31 };
 
                 indexOnDate = serviceIdNum % 1000;
                 month = 0;
@@ -961,14 +961,14 @@ namespace HPUIODataProvider.Services
 
                 for (int i = 1; i < 13; i++)
                 {
-                    if (indexOnDate <= day_of_Month[i - 1])
+                    if (indexOnDate <= daysInMonth[i - 1])
                     {
                         month = i;
                         break;
                     }
                     else
                     {
-                        indexOnDate -= day_of_Month[i - 1];
+                        indexOnDate -= daysInMonth[i - 1];
                     }
                 }
                 day = indexOnDate;
@@ -1116,22 +1116,22 @@ namespace HPUIODataProvider.Services
             }
         }
 
-        private string FWVersion(string resposeData)
+        private string FWVersion(string responseData)
         {
-            return GetProductInformationNodes(resposeData).Item(0)?["dd:Version"]?.InnerText;
+            return GetProductInformationNodes(responseData).Item(0)?["dd:Version"]?.InnerText;
         }
 
-        private XmlNodeList GetProductInformationNodes(string resposeData)
+        private XmlNodeList GetProductInformationNodes(string responseData)
         {
             XmlDocument doc = new XmlDocument();
-            doc.LoadXml(resposeData);
+            doc.LoadXml(responseData);
             return doc.GetElementsByTagName("prdcfgdyn:ProductInformation");
         }
 
-        private XmlNodeList GetProductSettingsNodes(string resposeData)
+        private XmlNodeList GetProductSettingsNodes(string responseData)
         {
             XmlDocument doc = new XmlDocument();
-            doc.LoadXml(resposeData);
+            doc.LoadXml(responseData);
             return doc.GetElementsByTagName("prdcfgdyn2:ProductSettings");
         }
 
@@ -1148,53 +1148,53 @@ namespace HPUIODataProvider.Services
                 return false;
             }
         }
-        private string SerialNumber(string resposeData)
+        private string SerialNumber(string responseData)
         {
-            var info = GetProductInformationNodes(resposeData);
+            var info = GetProductInformationNodes(responseData);
             if (info == null || info.Count <= 0)
                 return null;
             return info.Item(0)["dd:SerialNumber"]?.InnerText;
         }
-        private string PasswordStatus(string resposeData)
+        private string PasswordStatus(string responseData)
         {
-            var info = GetProductInformationNodes(resposeData);
+            var info = GetProductInformationNodes(responseData);
             if (info == null || info.Count <= 0)
                 return null;
             return info.Item(0)["dd:PasswordStatus"]?.InnerText;
         }
-        private string MakeAndModel(string resposeData)
+        private string MakeAndModel(string responseData)
         {
-            var info = GetProductInformationNodes(resposeData);
+            var info = GetProductInformationNodes(responseData);
             if (info == null || info.Count <= 0)
                 return null;
             return info.Item(0)["dd:MakeAndModel"]?.InnerText;
         }
-        private string CountryAndRegionName(string resposeData)
+        private string CountryAndRegionName(string responseData)
         {
-            var info = GetProductSettingsNodes(resposeData);
+            var info = GetProductSettingsNodes(responseData);
             if (info == null || info.Count <= 0)
                 return null;
             return info.Item(0)["prdcfgdyn:CountryAndRegionName"]?.InnerText;
         }
 
-        private string DeviceUuid(string resposeData)
+        private string DeviceUuid(string responseData)
         {
-            var info = GetProductInformationNodes(resposeData);
+            var info = GetProductInformationNodes(responseData);
             if (info == null || info.Count <= 0)
                 return null;
             return info.Item(0)["dd:UUID"]?.InnerText;
         }
 
-        private string ServiceID(string resposeData)
+        private string ServiceID(string responseData)
         {
-            var info = GetProductInformationNodes(resposeData);
+            var info = GetProductInformationNodes(responseData);
             if (info == null || info.Count <= 0)
                 return null;
             return info.Item(0)["dd:ServiceID"]?.InnerText;
         }
-        private string ProductNumber(string resposeData)
+        private string ProductNumber(string responseData)
         {
-            var info = GetProductInformationNodes(resposeData);
+            var info = GetProductInformationNodes(responseData);
             if (info == null || info.Count <= 0)
                 return null;
             return info.Item(0)["dd:ProductNumber"]?.InnerText;

@@ -536,15 +536,14 @@ namespace HPUIODataProvider.Services
                     string preferredProfile = wirelessConfig.preferredProfile;
                     if (preferredProfile != null)
                     {
-                        string activeWiFiSsid = preferredProfile;
-                        if (!string.IsNullOrEmpty(activeWiFiSsid))
+                        if (!string.IsNullOrEmpty(preferredProfile))
                         {
                             string activeWifiProfileSsid = string.Empty;
-                            if (string.Equals("wlanProfile1", activeWiFiSsid))
+                            if (string.Equals("wlanProfile1", preferredProfile))
                             {
                                 activeWifiProfileSsid = wirelessConfig.wlanProfile1.ssid != null ? wirelessConfig.wlanProfile1.ssid : null;
                             }
-                            if (string.Equals("wlanProfile2", activeWiFiSsid))
+                            if (string.Equals("wlanProfile2", preferredProfile))
                             {
                                 activeWifiProfileSsid = wirelessConfig.wlanProfile2.ssid != null ? wirelessConfig.wlanProfile2.ssid : null;
                             }
@@ -576,7 +575,6 @@ namespace HPUIODataProvider.Services
 
         private string GetActiveWiFiBssidCDM([Optional] string activeWifiProfileSsid)
         {
-            string activeWifiProfileBssid = string.Empty;
             try
             {
                 if (string.IsNullOrEmpty(activeWifiProfileSsid))
@@ -681,7 +679,6 @@ namespace HPUIODataProvider.Services
 
         private string GetActiveWiFiBandCDM([Optional] string activeWifiProfileSsid)
         {
-            string activeWifiProfileBand = string.Empty;
             try
             {
                 if (string.IsNullOrEmpty(activeWifiProfileSsid))
@@ -732,7 +729,6 @@ namespace HPUIODataProvider.Services
 
         private string GetActiveWiFiSignalStrengthCDM([Optional] string activeWifiProfileSsid)
         {
-            string activeWifiProfileSignalStrength = string.Empty;
             try
             {
                 if (string.IsNullOrEmpty(activeWifiProfileSsid))
