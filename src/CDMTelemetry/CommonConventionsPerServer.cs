@@ -433,9 +433,7 @@ namespace CDMTelemetry
                 stack = UseServer;
             }
 
-            var baseUrl = STRATUS_BASEURL;
-
-            return formatter(baseUrl);
+            return formatter(STRATUS_BASEURL);
         }
 
         private string GetStratusAccessUrl()

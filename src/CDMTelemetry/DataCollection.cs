@@ -129,7 +129,7 @@ namespace CDMTelemetry
             { "DevicePickerPage" , new DataCollectionService.SimpleUiEvent($"{SimpleUiAction.ScreenDisplayed}", "DevicePicker", null, "/", null, null, null, null) }
         };
 
-        private readonly Dictionary<CDMTelemetryEventCategory,string> _simpleUIschemasDataMap = new Dictionary<CDMTelemetryEventCategory,string>()
+        private readonly Dictionary<CDMTelemetryEventCategory,string> _telemetrySchemasDataMap = new Dictionary<CDMTelemetryEventCategory,string>()
         {
             { CDMTelemetryEventCategory.simpleUi , "com.hp.cdm.domain.telemetry.type.eventDetail.category.simpleUi.version.1" },
             { CDMTelemetryEventCategory.scanAcquireTask , "com.hp.cdm.domain.telemetry.type.eventDetail.category.scanAcquireTask.version.1" },
@@ -144,7 +144,7 @@ namespace CDMTelemetry
             { CDMTelemetryEventCategory.deviceSetupSummary , "com.hp.cdm.domain.telemetry.type.eventDetail.category.deviceSetupSummary.version.1" }
         };
 
-        private readonly Dictionary<CDMTelemetryEventCategory,string> _simpleUIschemasVersionMap = new Dictionary<CDMTelemetryEventCategory,string>()
+        private readonly Dictionary<CDMTelemetryEventCategory,string> _telemetrySchemasVersionMap = new Dictionary<CDMTelemetryEventCategory,string>()
         {
             { CDMTelemetryEventCategory.scanAcquireTask , "1.0.0" },
             { CDMTelemetryEventCategory.classicLedm , "1.0.0" },
@@ -281,7 +281,7 @@ namespace CDMTelemetry
 
             var acctIdLocal = _acctId;
             var stratusIdLocal = _stratusId;
-            var logChng = false;
+            var loginChanged = false;
 
             using (await _loginLock.LockAsync())
             {
@@ -289,15 +289,15 @@ namespace CDMTelemetry
                 {
                     acctIdLocal = LogonServiceActive.Instance.UserId;
                     stratusIdLocal = LogonServiceActive.Instance.GetAccessTokenClaim("stratus_id");
-                    logChng = true;
+                    loginChanged = true;
                 }
                 else if(e.Type==LoginChangedEventArgs.LoginChangeType.LOGGED_OUT)
                 {
                     acctIdLocal = null;
                     stratusIdLocal = null;
-                    logChng = true;
+                    loginChanged = true;
                 }
-                if (logChng)
+                if (loginChanged)
                 {
                     this._acctId = acctIdLocal;
                     if (stratusIdLocal != this._stratusId)
@@ -307,7 +307,7 @@ namespace CDMTelemetry
                     this._valveControllerMetaData = new DataCollectionService.ValveControllerMetaData(_assetUnit, null, _appId, null, _assetType, _acctId, _stratusId, null, null, null);
                 }
             }
-            _logHelper?.LogExit(() => $"|Thr:{Environment.CurrentManagedThreadId}| valveControllerMetaData: {Newtonsoft.Json.JsonConvert.SerializeObject(_valveControllerMetaData)} loginChanged:{logChng}");
+            _logHelper?.LogExit(() => $"|Thr:{Environment.CurrentManagedThreadId}| valveControllerMetaData: {Newtonsoft.Json.JsonConvert.SerializeObject(_valveControllerMetaData)} loginChanged:{loginChanged}");
         }
 
         public void UpdateOnEntitlementChange(string programLevel)
@@ -468,7 +468,7 @@ namespace CDMTelemetry
                             {
                                 var configJObject = optionalArg as Newtonsoft.Json.Linq.JObject;
                                 string reasonData = null;
-                                string appSessionIddata = null;
+                                string appSessionId = null;
                                 string fwVersion = null;
                                 if (configJObject != null)
                                 {
@@ -482,7 +482,7 @@ namespace CDMTelemetry
                                             }
                                             else if (pair.Key == "appSessionId")
                                             {
-                                                appSessionIddata = pair.Value.ToString();
+                                                appSessionId = pair.Value.ToString();
                                             }
                                             else if (pair.Key == "fwVersion")
                                             {
@@ -500,9 +500,9 @@ namespace CDMTelemetry
                                     }
 
                                     // call update CorrelationId
-                                    if (!string.IsNullOrWhiteSpace(appSessionIddata))
+                                    if (!string.IsNullOrWhiteSpace(appSessionId))
                                     {
-                                        UpdateUcdeCorrelationId(appSessionIddata);
+                                        UpdateUcdeCorrelationId(appSessionId);
                                     }
                                     else
                                     {
@@ -925,42 +925,42 @@ namespace CDMTelemetry
                      setResult?.Invoke(result);
                      if (result is  DataCollectionService.ControlledData.ResultType<object>.Success)
                      {
-                         var success = ((DataCollectionService.ControlledData.ResultType<object>.Success)result).GetSuccessValue();
+                         var successValue = result.GetSuccessValue();
                          _logHelper?.LogInfo(LogLevel.verbose, ()=> $"GetPrinterFilters is success");
                          succeeded = true;
-                         if (success.GetType() == typeof(DataCollectionService.ControlledData.ResultType<object>.Success))
+                         if (successValue.GetType() == typeof(DataCollectionService.ControlledData.ResultType<object>.Success))
                          {
-                             var success2 = ((DataCollectionService.ControlledData.ResultType<object>.Success)success).GetSuccessValue();
-                             if(success2 is IHttpResponseMessage)
+                             var innerSuccessValue = ((DataCollectionService.ControlledData.ResultType<object>.Success)successValue).GetSuccessValue();
+                             if(innerSuccessValue is IHttpResponseMessage)
                              {
-                                 resp = (IHttpResponseMessage)success2;
+                                 resp = (IHttpResponseMessage)innerSuccessValue;
                              }
-                             else if(success2.GetType() == typeof(string))
+                             else if(innerSuccessValue.GetType() == typeof(string))
                              {
-                                 jsonData = (string)success2;
-                                 _logHelper?.LogInfo(LogLevel.verbose, () => $"GetPrinterFilters jsonData:{success2}");
+                                 jsonData = (string)innerSuccessValue;
+                                 _logHelper?.LogInfo(LogLevel.verbose, () => $"GetPrinterFilters jsonData:{innerSuccessValue}");
                              }
                          }
-                         else if (success is IHttpResponseMessage)
+                         else if (successValue is IHttpResponseMessage)
                          {
                              
-                             resp = (IHttpResponseMessage) success;
+                             resp = (IHttpResponseMessage) successValue;
                              _logHelper?.LogInfo(LogLevel.verbose, () => $"GetPrinterFilters resp:{resp}");
                          }
-                         else if (success.GetType() == typeof(string))
+                         else if (successValue.GetType() == typeof(string))
                          {
-                             jsonData = (string)success;
-                             _logHelper?.LogInfo(LogLevel.verbose, () => $"GetPrinterFilters success:{success}");
+                             jsonData = (string)successValue;
+                             _logHelper?.LogInfo(LogLevel.verbose, () => $"GetPrinterFilters success:{successValue}");
                          }
                          else
                          {
-                             _logHelper?.LogInfo(LogLevel.verbose, () => $"GetPrinterFilters is success but result is of type {success.GetType()}");
+                             _logHelper?.LogInfo(LogLevel.verbose, () => $"GetPrinterFilters is success but result is of type {successValue.GetType()}");
                          }
 
                      }
                      else if (result is DataCollectionService.ControlledData.ResultType<object>.Failure)
                      {
-                         Exception err = ((DataCollectionService.ControlledData.ResultType<object>.Failure)result).GetErrorValue();
+                         Exception err = result.GetErrorValue();
                          _logHelper?.LogException($"GetPrinterFilters is failure", err);
                          resp = new HPHttpResponseMessageFacade(err);
                      }
@@ -1287,9 +1287,9 @@ namespace CDMTelemetry
 
         private string GetTelemetrySchemas(CDMTelemetryEventCategory key)
         {
-            if (_simpleUIschemasDataMap.ContainsKey(key))
+            if (_telemetrySchemasDataMap.ContainsKey(key))
             {
-                return _simpleUIschemasDataMap[key];
+                return _telemetrySchemasDataMap[key];
             }
 
             throw new ArgumentException("Schema not found.");
@@ -1297,9 +1297,9 @@ namespace CDMTelemetry
 
         private string GetTelemetrySchemasVersion(CDMTelemetryEventCategory key)
         {
-            if (_simpleUIschemasDataMap.ContainsKey(key))
+            if (_telemetrySchemasDataMap.ContainsKey(key))
             {
-                return _simpleUIschemasVersionMap[key];
+                return _telemetrySchemasVersionMap[key];
             }
 
             throw new ArgumentException("Schema not found.");
