@@ -59,9 +59,9 @@ namespace IXVEVO.SMBInstaller
             {
                 var deviceIP = _appInstanceData.SelectedPrinter.IpAddress.ToString();
                 installreq.IpAddress = deviceIP;
-                var uUID = FormatUuid(_appInstanceData.SelectedPrinter.Uuid);
-                _log.Debug("The UUID of the device is " + uUID.ToString());
-                installreq.UUId = uUID;
+                var uuid = FormatUuid(_appInstanceData.SelectedPrinter.Uuid);
+                _log.Debug("The UUID of the device is " + uuid);
+                installreq.UUId = uuid;
             }
 
 
@@ -216,8 +216,7 @@ namespace IXVEVO.SMBInstaller
 
         public bool InstallScanDriverSoftware()
         {
-            int installresponse = -1;
-            installresponse = InstallUSS(appToLaunch);
+            int installresponse = InstallUSS(appToLaunch);
             if (installresponse == 0)
             {
                 _log.Debug("Scan software and driver installation is success." + installresponse.ToString());
@@ -301,17 +300,17 @@ namespace IXVEVO.SMBInstaller
             PrintQueue printQueue = null;
             if (_appInstanceData.SelectedPrinter.IsUsbPrinter)
             {
-                var InstanceID = _appInstanceData.SelectedPrinter.DisplayName;
-                printQueue = installedPrintQueueList.FirstOrDefault(p => p.FriendlyName != null && !(p.FriendlyName.IndexOf(InstanceID, StringComparison.OrdinalIgnoreCase) < 0));
+                var displayName = _appInstanceData.SelectedPrinter.DisplayName;
+                printQueue = installedPrintQueueList.FirstOrDefault(p => p.FriendlyName != null && !(p.FriendlyName.IndexOf(displayName, StringComparison.OrdinalIgnoreCase) < 0));
 
 
 
             }
             else
             {
-                var uUID = FormatUuid(_appInstanceData.SelectedPrinter.Uuid);
-                _log.Debug("The UUID of the device is " + uUID.ToString());
-                printQueue = installedPrintQueueList.FirstOrDefault(p => p.ContainerID == uUID);
+                var uuid = FormatUuid(_appInstanceData.SelectedPrinter.Uuid);
+                _log.Debug("The UUID of the device is " + uuid);
+                printQueue = installedPrintQueueList.FirstOrDefault(p => p.ContainerID == uuid);
             }
 
             if (printQueue != null)
@@ -342,8 +341,8 @@ namespace IXVEVO.SMBInstaller
             }
 
             PrintQueue printQueue = null;
-            var InstanceID = _appInstanceData.SelectedPrinter.DisplayName;
-            printQueue = installedPrintQueueList.FirstOrDefault(p => p.FriendlyName != null && !(p.FriendlyName.IndexOf(InstanceID, StringComparison.OrdinalIgnoreCase) < 0));
+            var displayName = _appInstanceData.SelectedPrinter.DisplayName;
+            printQueue = installedPrintQueueList.FirstOrDefault(p => p.FriendlyName != null && !(p.FriendlyName.IndexOf(displayName, StringComparison.OrdinalIgnoreCase) < 0));
 
 
 
@@ -383,9 +382,9 @@ namespace IXVEVO.SMBInstaller
                 _log.Debug("Print Queue: " + queue.CompatibleIDs);
             }
 
-            var InstanceID = _appInstanceData.SelectedPrinter.DeviceId;
+            var deviceId = _appInstanceData.SelectedPrinter.DeviceId;
 
-            printQueue = installedPrintQueueList.FirstOrDefault(p => p.CompatibleIDs == InstanceID);
+            printQueue = installedPrintQueueList.FirstOrDefault(p => p.CompatibleIDs == deviceId);
 
             if (printQueue != null)
             {
@@ -413,14 +412,14 @@ namespace IXVEVO.SMBInstaller
         {
             int progress = 0;
 
-            string usface = "Network";
+            string devConnection = "Network";
             string user = Environment.UserName;
             user = Dns.GetHostName() + "\\" + user;
             string clientid = "WinSwSetup20";
-            string folder32Bitname = Environment.Is64BitOperatingSystem ? Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) : Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86);
+            string programFilesFolder = Environment.Is64BitOperatingSystem ? Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) : Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86);
             var ipaddress = _appInstanceData.SelectedPrinter.IpAddress?.ToString();
 
-            string parameter = "/DevConnection \"" + usface + "\" " +
+            string parameter = "/DevConnection \"" + devConnection + "\" " +
                 "/DevIpAddress \"" + ipaddress?.ToString() + "\" " +
                 "/ClientId \"" + clientid + "\" " +
                 "/user " + "\"" + user + "\" " +
@@ -428,7 +427,7 @@ namespace IXVEVO.SMBInstaller
 
             try
             {
-                string executablePath = Path.Combine(folder32Bitname, "IXVEVO", "IXVEVO Scan", "Bin", "DeviceSetup.exe");
+                string executablePath = Path.Combine(programFilesFolder, "IXVEVO", "IXVEVO Scan", "Bin", "DeviceSetup.exe");
                 //Validate the path
                 if (string.IsNullOrWhiteSpace(executablePath))
                     throw new ArgumentException("Executable path cannot be null or empty.");
@@ -474,7 +473,7 @@ namespace IXVEVO.SMBInstaller
                             while (!process.HasExited) // Continue while the process is running
                             {
                                 double elapsedSeconds = stopwatch.Elapsed.TotalSeconds;
-                                progress = (int)(50 + ((elapsedSeconds / estimatedInstallationTimeInSeconds) * progressRange));
+                                progress = (int)(initialProgress + ((elapsedSeconds / estimatedInstallationTimeInSeconds) * progressRange));
                                 progress = Math.Min(progress, endProgress);
 
                                 var message = new DownloadUSSMessage();
@@ -612,7 +611,7 @@ namespace IXVEVO.SMBInstaller
 
 
                         // Calculate the progress increment per second
-                        double progressIncrementPerSecond = (double)remainingSize / estimatedInstallationTimeInSeconds;
+                        double progressIncrementPerSecond = remainingSize / estimatedInstallationTimeInSeconds;
 
                         // Start monitoring the device installation progress
                         Stopwatch stopwatch = new Stopwatch();
@@ -786,7 +785,7 @@ namespace IXVEVO.SMBInstaller
                         long remainingSize = _totalPackageSize - startingSize;
 
                         // Calculate the progress increment per second
-                        double progressIncrementPerSecond = (double)remainingSize / estimatedInstallationTimeInSeconds;
+                        double progressIncrementPerSecond = remainingSize / estimatedInstallationTimeInSeconds;
 
                         // Start monitoring the device installation progress
                         Stopwatch stopwatch = new Stopwatch();
