@@ -146,6 +146,7 @@ namespace CDMTelemetry
 
         private readonly Dictionary<CDMTelemetryEventCategory,string> _telemetrySchemasVersionMap = new Dictionary<CDMTelemetryEventCategory,string>()
         {
+            { CDMTelemetryEventCategory.simpleUi , "1.5.0" },
             { CDMTelemetryEventCategory.scanAcquireTask , "1.0.0" },
             { CDMTelemetryEventCategory.classicLedm , "1.0.0" },
             { CDMTelemetryEventCategory.printBasicTask , "1.0.0-alpha.2" },
@@ -190,11 +191,11 @@ namespace CDMTelemetry
 
             Publisher = Publisher ?? HP.Jarvis.EventService.Publisher.Create("FenleVia");
             _ingressClientId = ingressClientId;
-            _stack = GetStack();
             _valveClientId = valveClientId;
             _assetUnit = assetUnit;
             _assetType = assetType;
             this._developerSettings = devSettings;
+            _stack = GetStack();
             _logHelper = logHelper;
 
             if (!string.IsNullOrWhiteSpace(appId) && appId != Guid.Empty.ToString())
@@ -776,7 +777,7 @@ namespace CDMTelemetry
 
         public async Task<Dictionary<string, string>> FilterCDMTrees(Dictionary<string, string> cdmObjects, string deviceId)
         {
-            SemaphoreSlim filterCdmDone = new SemaphoreSlim(0, 1);
+            SemaphoreSlim filterCdmDone = new SemaphoreSlim(0, 2); // released by the callback and by finally, in either order
             Dictionary<string, string> result = new Dictionary<string, string>();
             try
             {
@@ -809,7 +810,7 @@ namespace CDMTelemetry
 
         public async Task<Dictionary<string, string>> FilterLEDMTrees(Dictionary<string, string> ledmObjects, string deviceId)
         {
-            SemaphoreSlim filterDone = new SemaphoreSlim(0, 1);
+            SemaphoreSlim filterDone = new SemaphoreSlim(0, 2); // released by the callback and by finally, in either order
             Dictionary<string, string> result = new Dictionary<string, string>();
             try
             {
@@ -856,7 +857,7 @@ namespace CDMTelemetry
                 if (this._valveControllerMetaData != null)
                     metadata = this._valveControllerMetaData;
 
-            SemaphoreSlim filterDone = new SemaphoreSlim(0, 1);
+            SemaphoreSlim filterDone = new SemaphoreSlim(0, 2); // released by the callback and by finally, in either order
             Dictionary<string, string> result = new Dictionary<string, string>();
 
             try
@@ -1297,7 +1298,7 @@ namespace CDMTelemetry
 
         private string GetTelemetrySchemasVersion(CDMTelemetryEventCategory key)
         {
-            if (_telemetrySchemasDataMap.ContainsKey(key))
+            if (_telemetrySchemasVersionMap.ContainsKey(key))
             {
                 return _telemetrySchemasVersionMap[key];
             }
