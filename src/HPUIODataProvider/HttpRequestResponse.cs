@@ -431,6 +431,7 @@ namespace HPUIODataProvider
                     break;
                 default:
                     Status = ResponseStatus.DeviceCommunicationError;
+                    ResponseCode = ((int)httpStatusCode).ToString();
                     break;
             }
         }
@@ -613,6 +614,7 @@ namespace HPUIODataProvider
                     break;
                 default:
                     Status = ResponseStatus.DeviceCommunicationError;
+                    ResponseCode = ((int)httpStatusCode).ToString();
                     break;
             }
         }

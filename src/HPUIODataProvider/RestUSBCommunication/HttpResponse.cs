@@ -22,6 +22,7 @@ namespace HPUIODataProvider.RestUSBCommunication
         /// <param name="responseCode">The response code</param>
         public HttpResponse(string responseCode)
         {
+            this._headers = new Hashtable();
             this.ResponseCode = responseCode;
         }
 
@@ -48,7 +49,7 @@ namespace HPUIODataProvider.RestUSBCommunication
         private void AddHeaders(string[] headers)
         {
             //Pick apart the first line (HTTP status line)
-            string[] statusLine = headers[0].Split(' ');
+            string[] statusLine = headers[0].Split(' ', 3);
             ResponseVersion = statusLine[0];
             ResponseCode = statusLine[1];
             if (statusLine.Length > 2)

@@ -812,19 +812,19 @@ namespace HPUIODataProvider.Services
                                                     {
                                                         if (ipv4Addresses["dd:IPv4Address"] != null)
                                                         {
-                                                            results.Add("IPv4Address", ipv4Addresses["dd:IPv4Address"].InnerText);
+                                                            results.TryAdd("IPv4Address", ipv4Addresses["dd:IPv4Address"].InnerText);
                                                         }
                                                         if (ipv4Addresses["dd:SubnetMask"] != null)
                                                         {
-                                                            results.Add("SubnetMask", ipv4Addresses["dd:SubnetMask"].InnerText);
+                                                            results.TryAdd("SubnetMask", ipv4Addresses["dd:SubnetMask"].InnerText);
                                                         }
                                                         if (ipv4Addresses["dd:DefaultGateway"] != null)
                                                         {
-                                                            results.Add("DefaultGateway", ipv4Addresses["dd:DefaultGateway"].InnerText);
+                                                            results.TryAdd("DefaultGateway", ipv4Addresses["dd:DefaultGateway"].InnerText);
                                                         }
                                                         if (ipv4Addresses["dd:ConfigMethod"] != null)
                                                         {
-                                                            results.Add("ConfigMethod", ipv4Addresses["dd:ConfigMethod"].InnerText);
+                                                            results.TryAdd("ConfigMethod", ipv4Addresses["dd:ConfigMethod"].InnerText);
                                                         }
                                                     }
                                                 }
@@ -1482,7 +1482,7 @@ namespace HPUIODataProvider.Services
                         {
                             if (signalInfoNode["wifi:SignalStrength"] != null)
                             {
-                                results.Add("SignalStrength", signalInfoNode["wifi:SignalStrength"].InnerText);
+                                results.TryAdd("SignalStrength", signalInfoNode["wifi:SignalStrength"].InnerText);
                             }
                         }
                         results = results?.Count == 0 ? null : results;

@@ -71,6 +71,10 @@ namespace HPUIODataProvider.Services
                     {
                         proxyConfigSupport = GetProxyConfigSupportCDM();
                     }
+                    else
+                    {
+                        proxyConfigSupport = GetProxyConfigSupportLEDM();
+                    }
                 }
                 response.Uri = HttpRequestResponse.Uri;
                 response.ResponseCode = HttpRequestResponse.ResponseCode;

@@ -97,7 +97,7 @@ namespace HPUIODataProvider.Services
                             {
                                 if (childNode.Name == "ut:Type")
                                 {
-                                    connectionStatus.Add("FailureReason", itemElement != null ? itemElement.InnerText : null);
+                                    connectionStatus.Add("FailureReason", childNode != null ? childNode.InnerText : null);
                                 }
                             }
                         }

@@ -80,6 +80,7 @@ namespace HPUIODataProvider.Services
             serialNumber = string.Empty;
             try
             {
+                serialNumber = GetSerialNumberLEDM();
                 if (string.IsNullOrEmpty(serialNumber) && HPDevice.Type != HPDevice.DeviceType.LEDM)
                 {
                     serialNumber = GetSerialNumberCDM();
@@ -374,7 +375,10 @@ namespace HPUIODataProvider.Services
                             HttpRequestResponse.ResponseCode = null;
                             logger.Info("Xml node not found");
                         }
-                        HttpRequestResponse.ResponseCode = "200";
+                        else
+                        {
+                            HttpRequestResponse.ResponseCode = "200";
+                        }
                         return fwVersion;
                     }
                     else
@@ -391,10 +395,10 @@ namespace HPUIODataProvider.Services
                         }
                         if (!string.IsNullOrEmpty(xmlData))
                         {
-                            logger.Info("/DevMgmt/ProductConfigDyn.xml Added to cache");
-                            _productConfigDynCache.Add(LEDM_RESOURCE_PRODUCT_CONFIG_DYN, xmlData);
                             if (ValidateXml(xmlData))
                             {
+                                logger.Info("/DevMgmt/ProductConfigDyn.xml Added to cache");
+                                _productConfigDynCache.Add(LEDM_RESOURCE_PRODUCT_CONFIG_DYN, xmlData);
 
                                 fwVersion = FWVersion(xmlData);
                                 if (fwVersion == null)
@@ -453,7 +457,10 @@ namespace HPUIODataProvider.Services
                             HttpRequestResponse.ResponseCode = null;
                             logger.Info("Xml node not found");
                         }
-                        HttpRequestResponse.ResponseCode = "200";
+                        else
+                        {
+                            HttpRequestResponse.ResponseCode = "200";
+                        }
                         return serialNumber;
                     }
                     else
@@ -470,10 +477,10 @@ namespace HPUIODataProvider.Services
                         }
                         if (!string.IsNullOrEmpty(xmlData))
                         {
-                            logger.Info("/DevMgmt/ProductConfigDyn.xml added to cache");
-                            _productConfigDynCache.Add(LEDM_RESOURCE_PRODUCT_CONFIG_DYN, xmlData);
                             if (ValidateXml(xmlData))
                             {
+                                logger.Info("/DevMgmt/ProductConfigDyn.xml added to cache");
+                                _productConfigDynCache.Add(LEDM_RESOURCE_PRODUCT_CONFIG_DYN, xmlData);
                                 serialNumber = SerialNumber(xmlData);
                                 if (serialNumber == null)
                                 {
@@ -614,10 +621,10 @@ namespace HPUIODataProvider.Services
                         }
                         if (!string.IsNullOrEmpty(xmlData))
                         {
-                            logger.Info("/DevMgmt/ProductConfigDyn.xml added to cache");
-                            _productConfigDynCache.Add(LEDM_RESOURCE_PRODUCT_CONFIG_DYN, xmlData);
                             if (ValidateXml(xmlData))
                             {
+                                logger.Info("/DevMgmt/ProductConfigDyn.xml added to cache");
+                                _productConfigDynCache.Add(LEDM_RESOURCE_PRODUCT_CONFIG_DYN, xmlData);
                                 string serviceId = string.Empty;
                                 GetServiceID(out serviceId);
                                 string fwVersion = string.Empty;
@@ -722,7 +729,10 @@ namespace HPUIODataProvider.Services
                             HttpRequestResponse.ResponseCode = null;
                             logger.Info("Xml node not found");
                         }
-                        HttpRequestResponse.ResponseCode = "200";
+                        else
+                        {
+                            HttpRequestResponse.ResponseCode = "200";
+                        }
                         return serviceId;
                     }
                     else
@@ -739,10 +749,10 @@ namespace HPUIODataProvider.Services
                         }
                         if (!string.IsNullOrEmpty(xmlData))
                         {
-                            logger.Info("/DevMgmt/ProductConfigDyn.xml added to cache");
-                            _productConfigDynCache.Add(LEDM_RESOURCE_PRODUCT_CONFIG_DYN, xmlData);
                             if (ValidateXml(xmlData))
                             {
+                                logger.Info("/DevMgmt/ProductConfigDyn.xml added to cache");
+                                _productConfigDynCache.Add(LEDM_RESOURCE_PRODUCT_CONFIG_DYN, xmlData);
                                 serviceId = ServiceID(xmlData);
                                 if (serviceId == null)
                                 {
@@ -822,10 +832,10 @@ namespace HPUIODataProvider.Services
                         }
                         if (!string.IsNullOrEmpty(xmlData))
                         {
-                            logger.Info("/DevMgmt/ProductConfigDyn.xml added to cache");
-                            _productConfigDynCache.Add(LEDM_RESOURCE_PRODUCT_CONFIG_DYN, xmlData);
                             if (ValidateXml(xmlData))
                             {
+                                logger.Info("/DevMgmt/ProductConfigDyn.xml added to cache");
+                                _productConfigDynCache.Add(LEDM_RESOURCE_PRODUCT_CONFIG_DYN, xmlData);
                                 string productNumber = ProductNumber(xmlData);
                                 string serialNumber = SerialNumber(xmlData);
                                 if (productNumber == null && serialNumber == null)
