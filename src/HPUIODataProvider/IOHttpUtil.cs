@@ -138,6 +138,7 @@ namespace HPUIODataProvider
                     this.httpContentLength = -1;
                     this.location = null;
                     this.httpHeaderFlag = HttpHeaderFlag.Unknown;
+                    HPDevice.IsUsbHttpGetSuccess = false;
                     await UsbBulkWriteAsync(usbDevice, uri);
                     Task.Delay(2000).Wait();
                     headers = this.ReadHttpResponseHeaders(usbDevice);
@@ -147,7 +148,6 @@ namespace HPUIODataProvider
                         HttpRequestResponse.ResponseCode = HPDevice.UsbHttpResponseCode;                        
                         HttpRequestResponse.SetUsbHttpResponseStatus(HPDevice.UsbHttpResponseCode);
                         this.AnalyzeHttpResponseHeaders(headers);
-                        HPDevice.IsUsbHttpGetSuccess = false;
 
                         // If Next line hangs then try removing line setting "http_ka_disable"
                         // as register in ES2.0
