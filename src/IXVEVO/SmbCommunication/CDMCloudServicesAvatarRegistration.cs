@@ -69,8 +69,8 @@ namespace IXVEVO.SmbCommunication
         /// AVATAR_CLAIM - device transition to Registering state after claim
         /// We can ignore the value mostly, Optional value.
         /// </summary>
-        [JsonProperty("registrationStateReason", ItemConverterType = typeof(StringEnumConverter))]
-        public CDMCloudServicesRegistrationStateReason registrationStateReason { get; set; }
+        [JsonProperty("registrationStateReason", ItemConverterType = typeof(StringEnumConverter), NullValueHandling = NullValueHandling.Ignore)]
+        public CDMCloudServicesRegistrationStateReason? registrationStateReason { get; set; }
 
         /// <summary>
         /// OPTIONAL
@@ -78,8 +78,8 @@ namespace IXVEVO.SmbCommunication
         /// Provide different step to enable avatar UX like claim wait screen placing,
         /// In general if none provided media_connected will be consider default.
         /// </summary>
-        [JsonProperty("registrationStepCompleted", ItemConverterType = typeof(StringEnumConverter))]
-        public CDMCloudServicesRegistrationStepCompleted registrationStepCompleted { get; set; }
+        [JsonProperty("registrationStepCompleted", ItemConverterType = typeof(StringEnumConverter), NullValueHandling = NullValueHandling.Ignore)]
+        public CDMCloudServicesRegistrationStepCompleted? registrationStepCompleted { get; set; }
 
         /// <summary>
         /// Default Value for CPI: Deregistered
