@@ -85,10 +85,13 @@ namespace IXVEVO.SMBInstaller
                 while (!installCompleted)
                 {
                     double elapsedSeconds = stopwatch.Elapsed.TotalSeconds;
-                    progress = (int)((elapsedSeconds / estimatedInstallationTimeInSeconds) * 100);
-                    progress = Math.Min(progress, maxSimulatedProgress);
+                    if (progress < maxSimulatedProgress)
+                    {
+                        progress = (int)((elapsedSeconds / estimatedInstallationTimeInSeconds) * 100);
+                        progress = Math.Min(progress, maxSimulatedProgress);
+                    }
 
-                    if (progress == maxSimulatedProgress)
+                    if (progress >= maxSimulatedProgress)
                     {
                         // Calculate time since last increment
                         double timeSinceLastIncrement = (DateTime.Now - lastIncrementTime).TotalSeconds;
@@ -699,7 +702,7 @@ namespace IXVEVO.SMBInstaller
 
                             };
                             secondProcess.WaitForExit();
-                            _log.Debug($"Second process exit code: {firstExitCode}");
+                            _log.Debug($"Second process exit code: {secondExitCode}");
                             return secondExitCode;
                         }
                         else
@@ -846,7 +849,7 @@ namespace IXVEVO.SMBInstaller
                             };
 
                             secondProcess.WaitForExit();
-                            _log.Debug($"Second process exit code for fax: {firstExitCode}");
+                            _log.Debug($"Second process exit code for fax: {secondExitCode}");
                             return secondExitCode;
                         }
                         else
